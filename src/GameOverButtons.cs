@@ -380,7 +380,7 @@ public class GameOverButtons : MonoBehaviour
 
 		// The half-second waits fit the one-second camera fade-out, so the scene loads once the
 		// screen is dark.
-		mainCamera.GetComponent<FadeInOut>().BeginFade(direction: 1, lengthInSec: 1f); // out
+		mainCamera.GetComponent<FadeInOut>().BeginFade(direction: 1, speed: 1f); // out
 		yield return new WaitForSeconds(0.5f);
 
 		buttonSFX.clip = listOfSFX[1];
@@ -423,7 +423,7 @@ public class GameOverButtons : MonoBehaviour
 	/// </summary>
 	IEnumerator StartOver()
 	{
-		mainCamera.GetComponent<FadeInOut>().BeginFade(direction: 1, lengthInSec: 1f); // out
+		mainCamera.GetComponent<FadeInOut>().BeginFade(direction: 1, speed: 1f); // out
 
 		if (!PlayerPrefs.HasKey("newGame")) PlayerPrefs.SetInt("newGame", 1);
 
@@ -476,7 +476,7 @@ public class GameOverButtons : MonoBehaviour
 
 	IEnumerator ExitGame()
 	{
-		mainCamera.GetComponent<FadeInOut>().BeginFade(direction: 1, lengthInSec: 1f); // out
+		mainCamera.GetComponent<FadeInOut>().BeginFade(direction: 1, speed: 1f); // out
 
 		if (!PlayerPrefs.HasKey("newGame")) PlayerPrefs.SetInt("newGame", 1);
 		
