@@ -47,7 +47,7 @@ public class GameManagerMap : MonoBehaviour
         listOfPlanets = new List<GameObject>();
 
         deviceHasVibration = VibrationManager.HasVibrator();
-        if (deviceHasVibration) vibrationEnabled = true;
+        if (deviceHasVibration && PlayerPrefs.GetInt("OtherVibrationOption") == 1) vibrationEnabled = true;
 
         // Retrieve new game status
         newGame = PlayerPrefs.GetInt("newGame");

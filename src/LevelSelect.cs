@@ -59,7 +59,7 @@ public class LevelSelect : MonoBehaviour
         pathbar9 = GameObject.Find("path_bar9").GetComponent<Image>();
         pathbar10 = GameObject.Find("path_bar10").GetComponent<Image>();
 
-        pathbar1.fillAmount = 0;
+        pathbar0.fillAmount = 0;
         pathbar1.fillAmount = 0;
         pathbar2.fillAmount = 0;
         pathbar3.fillAmount = 0;
@@ -408,33 +408,33 @@ public class LevelSelect : MonoBehaviour
         {
             FillPathBar(pathbar3);
             FillPathBar(pathbar4);
-            if (pathbar3.fillAmount == 1 && pathbar4.fillAmount == 1) pathSet1Unlocked = false;
+            if (pathbar3.fillAmount == 1 && pathbar4.fillAmount == 1) pathSet2Unlocked = false;
         }
         if (pathSet3Unlocked)
         {
             FillPathBar(pathbar5);
             FillPathBar(pathbar6);
-            if (pathbar5.fillAmount == 1 && pathbar6.fillAmount == 1) pathSet1Unlocked = false;
+            if (pathbar5.fillAmount == 1 && pathbar6.fillAmount == 1) pathSet3Unlocked = false;
         }
         if (pathSet4Unlocked)
         {
             FillPathBar(pathbar7);
-            if (pathbar1.fillAmount == 1 && pathbar2.fillAmount == 1) pathSet1Unlocked = false;
+            if (pathbar7.fillAmount == 1) pathSet4Unlocked = false;
         }
         if (pathSet5Unlocked)
         {
             FillPathBar(pathbar8);
-            if (pathbar3.fillAmount == 1 && pathbar4.fillAmount == 1) pathSet1Unlocked = false;
+            if (pathbar8.fillAmount == 1) pathSet5Unlocked = false;
         }
         if (pathSet6Unlocked)
         {
             FillPathBar(pathbar9);
-            if (pathbar5.fillAmount == 1 && pathbar6.fillAmount == 1) pathSet1Unlocked = false;
+            if (pathbar9.fillAmount == 1) pathSet6Unlocked = false;
         }
         if (pathSet7Unlocked)
         {
             FillPathBar(pathbar10);
-            if (pathbar5.fillAmount == 1 && pathbar6.fillAmount == 1) pathSet1Unlocked = false;
+            if (pathbar10.fillAmount == 1) pathSet7Unlocked = false;
         }
     }
     /// <summary>
