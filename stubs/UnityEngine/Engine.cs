@@ -114,6 +114,8 @@ namespace UnityEngine
             fixedTime = 0;
             Time.time = Time.realtimeSinceStartup = 0;
             Time.timeScale = 1;
+            Screen.orientation = ScreenOrientation.Portrait;
+            SystemInfo.supportsVibration = true;
             Input.Clear();
             PlayerPrefs.DeleteAll();
             Application.Clear();

@@ -149,16 +149,17 @@ namespace Game.Tests
         {
             var edges = Make("ScreenEdgeColliders", null, typeof(LevelEdgeCollision));
             var collision = edges.GetComponent<LevelEdgeCollision>();
-            BoxCollider Edge(string name)
+            BoxCollider Edge(string name, float x, float y)
             {
                 var edge = Make(name, edges, typeof(BoxCollider));
                 edge.tag = "edgeCollider";
+                edge.transform.localPosition = new Vector3(x, y, 0);
                 return edge.GetComponent<BoxCollider>();
             }
-            collision.top = Edge("Top");
-            collision.bottom = Edge("Bottom");
-            collision.left = Edge("Left");
-            collision.right = Edge("Right");
+            collision.top = Edge("Top", 0, 15);
+            collision.bottom = Edge("Bottom", 0, -15);
+            collision.left = Edge("Left", -10, 0);
+            collision.right = Edge("Right", 10, 0);
             var lines = Make("EdgeLines", null, typeof(DrawEdgeColliders));
             Material border = new Material { name = "Border" };
             foreach (string corner in new[] { "NW", "SW", "SE", "NE" })
