@@ -184,8 +184,8 @@ public class MenuButtons : MonoBehaviour {
             PlayerPrefs.SetInt("newGame", 1);
 
         PlayerPrefs.SetInt("saveExists", 1);
-        // Starting a new game resets lives to 3 and clears all five level scores, overwriting any
-        // earlier save.
+        // Starting a new game resets lives to 3 and clears all eight level scores and completion
+        // times, overwriting any earlier save.
         PlayerPrefs.SetInt("playerLives", 3);
 
         PlayerPrefs.SetInt("continuingGame", 0);
@@ -196,6 +196,18 @@ public class MenuButtons : MonoBehaviour {
         PlayerPrefs.SetInt("GameLevel3Score", 0);
         PlayerPrefs.SetInt("GameLevel4Score", 0);
         PlayerPrefs.SetInt("GameLevel5Score", 0);
+        PlayerPrefs.SetInt("GameLevel6Score", 0);
+        PlayerPrefs.SetInt("GameLevel7AsteroidFieldScore", 0);
+        PlayerPrefs.SetInt("GameLevel8BossScore", 0);
+
+        PlayerPrefs.SetFloat("GameLevel1CompletionTime", 0);
+        PlayerPrefs.SetFloat("GameLevel2CompletionTime", 0);
+        PlayerPrefs.SetFloat("GameLevel3CompletionTime", 0);
+        PlayerPrefs.SetFloat("GameLevel4CompletionTime", 0);
+        PlayerPrefs.SetFloat("GameLevel5CompletionTime", 0);
+        PlayerPrefs.SetFloat("GameLevel6CompletionTime", 0);
+        PlayerPrefs.SetFloat("GameLevel7AsteroidFieldCompletionTime", 0);
+        PlayerPrefs.SetFloat("GameLevel8BossCompletionTime", 0);
 
         SceneManager.LoadScene("LoadingScreenShipSelect");
     }
