@@ -9,8 +9,7 @@ namespace Game.Tests
         [Fact]
         public void SplashPlaysTheMovieSetsUpTheDeviceAndOpensTheMenu()
         {
-            // The device as the game finds it.
-            Screen.orientation = ScreenOrientation.Portrait;
+            // The device as the game finds it (Reset leaves the sleep timeout as it was).
             Screen.sleepTimeout = SleepTimeout.SystemSetting;
             Engine.Scenes["MainMenu"] = MainMenuScene.Build;
             Engine.Load("Splash", () =>
