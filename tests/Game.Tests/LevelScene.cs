@@ -58,7 +58,9 @@ namespace Game.Tests
             var planetObject = Make(planet, null);
             planetObject.transform.position = new Vector3(0, 0, 20);
 
-            Make("ScoreManager", null, typeof(ScoreManager)).GetComponent<ScoreManager>().multisprites = new[] { new Sprite(), new Sprite(), new Sprite(), new Sprite() };
+            // The x2, x4, x8 and x16 sprites, into the array as the script sizes it.
+            Sprite[] multisprites = Make("ScoreManager", null, typeof(ScoreManager)).GetComponent<ScoreManager>().multisprites;
+            for (int i = 0; i < multisprites.Length; i++) multisprites[i] = new Sprite { name = "x" + (2 << i) };
 
             Manager = Make("GameManager", null, typeof(GameManager), typeof(AudioSource));
             var wave = Manager.AddComponent<NewWave>();
@@ -75,6 +77,33 @@ namespace Game.Tests
             }
 
             BuildPools(pooled);
+        }
+
+        // Loads the level and touches both sticks, as a player leaves the start screen.
+        public static void Play(string planet = "Planet Tutorial", string scene = "GameLevel1")
+        {
+            PlayerPrefs.SetInt("shipSelected", 1);
+            PlayerPrefs.SetInt("playerLives", 3);
+            Engine.Load(scene, () => Build(planet));
+            Engine.Step();
+            foreach (GameObject stick in new[] { MoveStick, AimStick })
+                stick.GetComponent<SimpleJoystick>().OnDrag(new Vector2(stick.transform.position.x, stick.transform.position.y + 1));
+            Engine.Step();
+            MoveStick.GetComponent<SimpleJoystick>().OnPointerUp();
+            AimStick.GetComponent<SimpleJoystick>().OnPointerUp();
+        }
+
+        // Places the spawn point of enemy type 1..5, spawns one from its pool and returns it.
+        public static EnemyType1 Spawn(int type, float x, float y)
+        {
+            GameObject.Find($"EnableEnemy{type}Spawn").transform.position = new Vector3(x, y, 0);
+            Transform pool = GameObject.Find("Pooled enemies").transform;
+            var idle = new System.Collections.Generic.List<GameObject>();
+            for (int i = 0; i < pool.childCount; i++)
+                if (!pool.GetChild(i).gameObject.activeSelf) idle.Add(pool.GetChild(i).gameObject);
+            new Action[] { Manager.GetComponent<EnableEnemy1>().Spawn, Manager.GetComponent<EnableEnemy2>().Spawn, Manager.GetComponent<EnableEnemy3>().Spawn,
+                Manager.GetComponent<EnableEnemy4>().Spawn, Manager.GetComponent<EnableEnemy5>().Spawn }[type - 1]();
+            return idle.Find(e => e.activeSelf).GetComponent<EnemyType1>();
         }
 
         static void BuildPlayer()
@@ -236,7 +265,16 @@ namespace Game.Tests
             script.hurtMaterial = new Material { name = "Hurt" };
             script.frozenMat = new Material { name = "Frozen" };
             script.scoreText = MakePrefab("ScoreText", typeof(TextMesh), typeof(ScoreText));
-            enemy.GetComponent<FireBulletEnemy>().enemyTurrets = new[] { Make("Turret", enemy).transform };
+            script.shotProximity = 3;
+            if (id > 1) script.movementSpeed = 2;
+            if (script is EnemyType3 sweeper) { sweeper.numberOfShots = 3; sweeper.shotInterval = 0.1f; }
+            if (script is EnemyType5 column) { column.numberOfRounds = 3; column.shotInterval = 0.1f; }
+            script.shipModel.AddComponent<EnemyMaterial>().materials = Materials(6);
+            enemy.AddComponent<SphereCollider>().isTrigger = true;
+            // The turret's up, along which its shots fly, is the ship's forward.
+            var turret = Make("Turret", enemy);
+            turret.transform.localRotation = Quaternion.Euler(90, 0, 0);
+            enemy.GetComponent<FireBulletEnemy>().enemyTurrets = new[] { turret.transform };
             enemy.GetComponent<FireParticleEnemy>().enemyShip = enemy.transform;
             return enemy;
         }
