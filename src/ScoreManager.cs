@@ -72,7 +72,7 @@ public class ScoreManager : MonoBehaviour {
             UpdateScoreMulti();
         }
     }
-    public Sprite[] multisprites = new Sprite[3];
+    public Sprite[] multisprites = new Sprite[4];
     public void EnemyKilled() {
         KillSpree();
         if (!scorePowerup) {
