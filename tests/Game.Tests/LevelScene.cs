@@ -79,12 +79,16 @@ namespace Game.Tests
             BuildPools(pooled);
         }
 
-        // Loads the level and touches both sticks, as a player leaves the start screen.
-        public static void Play(string planet = "Planet Tutorial", string scene = "GameLevel1")
+        // Loads the level from the given wave and touches both sticks, as a player leaves the start screen.
+        public static void Play(string planet = "Planet Tutorial", string scene = "GameLevel1", int wave = 1)
         {
             PlayerPrefs.SetInt("shipSelected", 1);
             PlayerPrefs.SetInt("playerLives", 3);
-            Engine.Load(scene, () => Build(planet));
+            Engine.Load(scene, () =>
+            {
+                Build(planet);
+                Manager.GetComponent<NewWave>().currentWave = wave;
+            });
             Engine.Step();
             foreach (GameObject stick in new[] { MoveStick, AimStick })
                 stick.GetComponent<SimpleJoystick>().OnDrag(new Vector2(stick.transform.position.x, stick.transform.position.y + 1));
