@@ -150,6 +150,7 @@ namespace UnityEngine
                 {
                     Collider a = colliders[i], b = colliders[j];
                     if (!(a.isTrigger || b.isTrigger) || ignored.Contains((a, b))) continue;
+                    if (a is CharacterController ca && !ca.detectCollisions || b is CharacterController cb && !cb.detectCollisions) continue;
                     Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
                     if (ra == null && rb == null && !(a is CharacterController) && !(b is CharacterController)) continue;
                     if ((ra != null && ra == rb) || a.gameObject == b.gameObject || !a.Overlaps(b)) continue;
