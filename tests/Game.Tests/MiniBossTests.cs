@@ -24,6 +24,16 @@ namespace Game.Tests
             pool.GetComponent<ObjectPoolerBossMissile>().poolObject = missile;
         }
 
+        // Empties the enemy pools, so the wave's ordinary ships stay out of a test.
+        internal static void NoEnemyShips()
+        {
+            foreach (MonoBehaviour pool in GameObject.Find("Pooled enemies").GetComponentsInChildren<MonoBehaviour>())
+            {
+                pool.GetType().GetField("pooledAmount").SetValue(pool, 0);
+                pool.GetType().GetField("willGrow").SetValue(pool, false);
+            }
+        }
+
         static ParticleSystem Particle(GameObject parent, string name)
         {
             var go = new GameObject(name, typeof(ParticleSystem));
@@ -50,11 +60,12 @@ namespace Game.Tests
             Engine.Step();
         }
 
-        // A player shot from its pool, where the target is, for one physics step.
+        // A player shot from its pool, where the target is in the next physics step, for that step.
         internal static void Shoot(GameObject target, string pool = "Pooled bullets")
         {
             GameObject shot = pool == "Pooled gauss" ? ObjectPoolerPlayerGauss.current.GetPooledObject() : ObjectPoolerPlayerBullet.current.GetPooledObject();
-            shot.transform.position = target.transform.position;
+            Rigidbody body = target.GetComponent<Rigidbody>();
+            shot.transform.position = target.transform.position + (body != null ? body.velocity * 0.02f : Vector3.zero);
             shot.SetActive(true);
             Engine.Step(0.02f);
             shot.SetActive(false);
@@ -94,9 +105,7 @@ namespace Game.Tests
                 boss.AddComponent<FireMissile>().bossTurret = boss.transform.Find("Turret");
                 LevelScene.Manager.GetComponent<NewWave>().miniBoss1 = boss;
                 BuildMissilePool();
-                // The wave's ordinary enemies come in from far off, out of this test's way.
-                foreach (string spawn in new[] { "EnableEnemy1Spawn", "EnableEnemy4Spawn" })
-                    GameObject.Find(spawn).transform.position = new Vector3(0, 500, 0);
+                NoEnemyShips();
             });
             LevelScene.Player.transform.position = new Vector3(0, -6, 0);
             Engine.Run(0.1f);
