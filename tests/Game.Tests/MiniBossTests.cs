@@ -63,7 +63,8 @@ namespace Game.Tests
         // A player shot from its pool, where the target is in the next physics step, for that step.
         internal static void Shoot(GameObject target, string pool = "Pooled bullets")
         {
-            GameObject shot = pool == "Pooled gauss" ? ObjectPoolerPlayerGauss.current.GetPooledObject() : ObjectPoolerPlayerBullet.current.GetPooledObject();
+            GameObject shot = pool == "Pooled gauss" ? ObjectPoolerPlayerGauss.current.GetPooledObject()
+                : pool == "Pooled freeze" ? ObjectPoolerPlayerFreeze.current.GetPooledObject() : ObjectPoolerPlayerBullet.current.GetPooledObject();
             Rigidbody body = target.GetComponent<Rigidbody>();
             shot.transform.position = target.transform.position + (body != null ? body.velocity * 0.02f : Vector3.zero);
             shot.SetActive(true);
