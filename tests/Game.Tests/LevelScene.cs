@@ -42,8 +42,9 @@ namespace Game.Tests
             Camera.AddComponent<CameraFollow>();
 
             Make("AudioManager", null, typeof(AudioSource));
-            Make("Indicators", null, typeof(EnemyIndicator)).GetComponent<EnemyIndicator>().indicatorGO =
-                MakePrefab("Indicator", typeof(SpriteRenderer), typeof(Indicator));
+            var indicators = Make("Indicators", null, typeof(EnemyIndicator)).GetComponent<EnemyIndicator>();
+            indicators.indicatorGO = MakePrefab("Indicator", typeof(SpriteRenderer), typeof(Indicator));
+            indicators.willGrow = true;
             var pooled = Make("PooledObjects", null);
             Make("Pooled indicators", pooled);
 
@@ -79,16 +80,12 @@ namespace Game.Tests
             BuildPools(pooled);
         }
 
-        // Loads the level from the given wave and touches both sticks, as a player leaves the start screen.
-        public static void Play(string planet = "Planet Tutorial", string scene = "GameLevel1", int wave = 1)
+        // Loads the level and touches both sticks, as a player leaves the start screen.
+        public static void Play(string planet = "Planet Tutorial", string scene = "GameLevel1")
         {
             PlayerPrefs.SetInt("shipSelected", 1);
             PlayerPrefs.SetInt("playerLives", 3);
-            Engine.Load(scene, () =>
-            {
-                Build(planet);
-                Manager.GetComponent<NewWave>().currentWave = wave;
-            });
+            Engine.Load(scene, () => Build(planet));
             Engine.Step();
             foreach (GameObject stick in new[] { MoveStick, AimStick })
                 stick.GetComponent<SimpleJoystick>().OnDrag(new Vector2(stick.transform.position.x, stick.transform.position.y + 1));
