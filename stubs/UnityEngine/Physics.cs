@@ -121,12 +121,20 @@ namespace UnityEngine
     {
         public const int DefaultRaycastLayers = ~(1 << 2);
         static readonly HashSet<(Collider, Collider)> ignored = new HashSet<(Collider, Collider)>();
+        static readonly HashSet<(int, int)> ignoredLayers = new HashSet<(int, int)>();
         static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 
         public static void IgnoreCollision(Collider collider1, Collider collider2)
         {
             ignored.Add((collider1, collider2));
             ignored.Add((collider2, collider1));
+        }
+
+        // The project's layer collision matrix: objects on these two layers never meet.
+        public static void IgnoreLayerCollision(int layer1, int layer2)
+        {
+            ignoredLayers.Add((layer1, layer2));
+            ignoredLayers.Add((layer2, layer1));
         }
 
         internal static List<Collider> ActiveColliders()
@@ -149,7 +157,7 @@ namespace UnityEngine
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
                     Collider a = colliders[i], b = colliders[j];
-                    if (!(a.isTrigger || b.isTrigger) || ignored.Contains((a, b))) continue;
+                    if (!(a.isTrigger || b.isTrigger) || ignored.Contains((a, b)) || ignoredLayers.Contains((a.gameObject.layer, b.gameObject.layer))) continue;
                     if (a is CharacterController ca && !ca.detectCollisions || b is CharacterController cb && !cb.detectCollisions) continue;
                     Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
                     if (ra == null && rb == null && !(a is CharacterController) && !(b is CharacterController)) continue;
@@ -216,6 +224,7 @@ namespace UnityEngine
         internal static void Clear()
         {
             ignored.Clear();
+            ignoredLayers.Clear();
             touching.Clear();
         }
     }

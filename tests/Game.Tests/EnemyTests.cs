@@ -31,6 +31,7 @@ namespace Game.Tests
             LevelScene.AimStick.GetComponent<SimpleJoystick>().OnPointerUp();
             Assert.False(chaser.gameObject.activeSelf);
             Assert.Equal(100f, ScoreManager.current.score);
+            Assert.Equal(2, ScoreManager.current.comboMulti);
             Assert.Equal("100", GameObject.Find("ScoreText(Clone)").GetComponent<TextMesh>().text);
             Assert.True(GameObject.Find("EnemyExplosion(Clone)").activeSelf);
             Assert.True(GameObject.Find("BulletHitSound").GetComponent<AudioSource>().isPlaying);

@@ -111,6 +111,9 @@ namespace Game.Tests
         {
             Player = Make("Player", null, typeof(Rigidbody), typeof(BoxCollider), typeof(LineRenderer), typeof(AudioSource));
             Player.tag = "Player";
+            // The project's layers: the ship's own shots, fired from its centre, never meet it.
+            Player.layer = 8;
+            Physics.IgnoreLayerCollision(8, 9);
             Player.GetComponent<LineRenderer>().sharedMaterials = Materials(2);
             var ship = Make("Ship", Player, typeof(MeshRenderer));
             var turret = Make("Turret", Player, typeof(MeshRenderer));
@@ -212,6 +215,7 @@ namespace Game.Tests
         {
             var shot = MakePrefab(name, types);
             shot.tag = tag;
+            if (tag == "playerBullet") shot.layer = 9;
             var collider = shot.AddComponent<SphereCollider>();
             collider.isTrigger = true;
             collider.radius = 0.2f;
