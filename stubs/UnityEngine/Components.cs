@@ -26,7 +26,6 @@ namespace UnityEngine
         public Color color { get; set; } = Color.white;
         public Texture mainTexture { get; set; }
         public void SetTextureOffset(string propertyName, Vector2 offset) { offsets[propertyName] = offset; }
-        public Vector2 GetTextureOffset(string propertyName) => offsets.TryGetValue(propertyName, out Vector2 v) ? v : new Vector2(0, 0);
     }
 
     public class Renderer : Component
@@ -133,7 +132,7 @@ namespace UnityEngine
     // Perspective only: position, rotation, a 60 degree field of view and the screen's size.
     public class Camera : Behaviour
     {
-        public float fieldOfView { get; set; } = 60f;
+        const float fieldOfView = 60f;
 
         // The enabled camera tagged "MainCamera".
         public static Camera main

@@ -6,10 +6,10 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
+    public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2 }
 
     [Flags]
-    public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
+    public enum CollisionFlags { None = 0, Sides = 1 }
 
     public class Collider : Component
     {
@@ -93,17 +93,15 @@ namespace UnityEngine
         public Vector3 velocity { get; set; }
         public Vector3 angularVelocity { get; set; }
         public bool freezeRotation { get; set; }
-        public float mass { get; set; } = 1f;
 
         public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
         public void AddForce(float x, float y, float z, ForceMode mode) { AddForce(new Vector3(x, y, z), mode); }
+        // Bodies have unit mass, so an impulse is a change of velocity.
         public void AddForce(Vector3 force, ForceMode mode)
         {
             switch (mode)
             {
-                case ForceMode.Force: velocity += force / mass * Time.fixedDeltaTime; break;
-                case ForceMode.Acceleration: velocity += force * Time.fixedDeltaTime; break;
-                case ForceMode.Impulse: velocity += force / mass; break;
+                case ForceMode.Force: velocity += force * Time.fixedDeltaTime; break;
                 default: velocity += force; break;
             }
         }
@@ -113,8 +111,6 @@ namespace UnityEngine
     {
         public Collider collider { get; internal set; }
         public Vector3 point { get; internal set; }
-        public float distance { get; internal set; }
-        public Transform transform => collider.transform;
     }
 
     public static class Physics
@@ -204,7 +200,7 @@ namespace UnityEngine
                     || !Slab(origin.z, d.z, min.z, max.z, ref tMin, ref tMax) || tMin < 0 || tMin > best) continue;
                 best = tMin;
                 found = true;
-                hitInfo = new RaycastHit { collider = col, point = origin + d * tMin, distance = tMin };
+                hitInfo = new RaycastHit { collider = col, point = origin + d * tMin };
             }
             return found;
         }

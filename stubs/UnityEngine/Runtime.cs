@@ -171,7 +171,6 @@ namespace UnityEngine
     public static class Input
     {
         static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
-        static readonly HashSet<string> keysUp = new HashSet<string>();
         static Touch[] touches = new Touch[0];
         static bool mousePressed;
 
@@ -180,12 +179,12 @@ namespace UnityEngine
         public static int touchCount => touches.Length;
         public static Touch GetTouch(int index) => touches[index];
         public static bool GetKeyDown(KeyCode key) => keysDown.Contains(key);
-        public static bool GetKeyUp(string name) => keysUp.Contains(name);
+        // The host releases no named keys.
+        public static bool GetKeyUp(string name) => false;
 
-        // Stand-in only: a key pressed or released in the next frame, the touches held, a mouse press
-        // at a screen position in the next frame.
+        // Stand-in only: a key pressed in the next frame, the touches held, a mouse press at a screen
+        // position in the next frame.
         public static void PressKey(KeyCode key) { keysDown.Add(key); }
-        public static void ReleaseKey(string name) { keysUp.Add(name); }
         public static void SetTouches(params Touch[] held) { touches = held; }
         public static void Click(Vector3 screenPosition)
         {
@@ -206,7 +205,6 @@ namespace UnityEngine
         internal static void EndFrame()
         {
             keysDown.Clear();
-            keysUp.Clear();
             mousePressed = false;
         }
 

@@ -16,7 +16,7 @@ namespace Game.Tests
             EnemyType1 enemy = LevelScene.Spawn(3, 0, 20);
             Engine.Run(0.5f);
             Assert.NotEmpty(Arrows(enemy));
-            Vector3 ship = LevelScene.Player.transform.position, toEnemy = (enemy.transform.position - ship).normalized;
+            Vector3 ship = LevelScene.Player.transform.position, toEnemy = Vector3.Normalize(enemy.transform.position - ship);
             Assert.All(Arrows(enemy), arrow => Assert.True(Vector3.Distance(ship + toEnemy, arrow.transform.position) < 0.01f));
             Indicator indicator = Arrows(enemy)[0].GetComponent<Indicator>();
             for (int i = 0; i < 20 && !indicator.IsVisibleToCamera(enemy.transform); i++) Engine.Run(0.5f);

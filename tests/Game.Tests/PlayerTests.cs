@@ -71,7 +71,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void LeftStickPushesTheShipAndAFlickDashesOnceATimer()
+        public void LeftStickPushesTheShipAndAFlickOrFDashesOnceATimer()
         {
             StartLevel();
             Drag(LevelScene.MoveStick, 50, 0);
@@ -87,7 +87,10 @@ namespace Game.Tests
             before = body.velocity.x;
             Engine.Run(0.3f);
             Assert.True(body.velocity.x - before < 50f);
+            Input.gyro.rotationRate = Vector3.zero;
             Engine.Run(0.5f);
+            Input.PressKey(KeyCode.F);
+            Engine.Step(0.02f);
             Assert.True(body.velocity.x - before > 250f);
         }
 
