@@ -142,11 +142,12 @@ public class Astroid : MonoBehaviour
             else
             {
                 GetComponent<FireParticleAsteroids>().Fire();
-                // Unsplittable asteroids are split halves; doubling their scale undoes the halving
-                // before they go back to the pool.
+                // Unsplittable asteroids are split halves; doubling their scale and allowing the
+                // split again undo the halving before they go back to the pool.
                 asteroidHealth = asteroidInitHealth;
                 sCollider.isTrigger = true;
                 transform.localScale = transform.localScale * 2;
+                asteroidCanBeSplit = true;
                 gameObject.SetActive(false);
             }
         }

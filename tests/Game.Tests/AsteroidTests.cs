@@ -97,6 +97,7 @@ namespace Game.Tests
             Assert.Equal(particles + 1, MiniBossTests.Active("Pooled particles"));
             Assert.Equal(1f, piece.transform.localScale.x);
             Assert.Equal(20f, piece.asteroidHealth);
+            Assert.True(piece.asteroidCanBeSplit);
         }
 
         [Fact]
