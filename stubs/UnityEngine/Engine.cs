@@ -16,6 +16,7 @@ namespace UnityEngine
 
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<Component> components = new List<Component>();
+        internal static readonly List<Collider> colliders = new List<Collider>();
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal static readonly List<Object> destroyQueue = new List<Object>();
         internal static string activeScene = "";
@@ -106,6 +107,7 @@ namespace UnityEngine
             Load("", null);
             objects.Clear();
             components.Clear();
+            colliders.Clear();
             awoken.Clear();
             enabledState.Clear();
             started.Clear();
@@ -175,7 +177,7 @@ namespace UnityEngine
                 if (c.destroyed || !(c is Behaviour b))
                     continue;
                 if (active && awoken.Add(c) && c is MonoBehaviour) Invoke(c, "Awake");
-                bool on = active && b.enabled && !c.destroyed;
+                bool on = active && b.enabled;
                 if (on && enabledState.Add(c)) { if (c is MonoBehaviour) Invoke(c, "OnEnable"); }
                 else if (!on && enabledState.Remove(c) && c is MonoBehaviour) Invoke(c, "OnDisable");
                 if (!active) coroutines.RemoveAll(r => r.owner == c);
@@ -202,6 +204,7 @@ namespace UnityEngine
                 coroutines.RemoveAll(r => r.owner == c);
                 c.gameObject.components.Remove(c);
                 components.Remove(c);
+                if (c is Collider col) colliders.Remove(col);
                 awoken.Remove(c);
                 started.Remove(c);
             }

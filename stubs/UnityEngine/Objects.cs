@@ -82,6 +82,7 @@ namespace UnityEngine
             c.owner = this;
             components.Add(c);
             Engine.components.Add(c);
+            if (c is Collider col) Engine.colliders.Add(col);
         }
 
         public T GetComponent<T>()

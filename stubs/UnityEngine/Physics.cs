@@ -136,8 +136,8 @@ namespace UnityEngine
         internal static List<Collider> ActiveColliders()
         {
             var list = new List<Collider>();
-            foreach (Component c in Engine.components)
-                if (c is Collider col && col.enabled && !col.destroyed && col.gameObject.activeInHierarchy) list.Add(col);
+            foreach (Collider col in Engine.colliders)
+                if (col.enabled && col.gameObject.activeInHierarchy) list.Add(col);
             return list;
         }
 

@@ -10,18 +10,9 @@ namespace Game.Tests
     {
         static Boss boss;
 
-        static GameObject Make(string name, GameObject parent, params Type[] types)
-        {
-            var go = new GameObject(name, types);
-            if (parent != null) go.transform.parent = parent.transform;
-            return go;
-        }
-
-        static ParticleSystem Particle(GameObject parent, string name) => Make(name, parent, typeof(ParticleSystem)).GetComponent<ParticleSystem>();
-
         static GameObject Model(GameObject parent)
         {
-            var model = Make("Model", parent, typeof(MeshRenderer));
+            var model = LevelScene.Make("Model", parent, typeof(MeshRenderer));
             model.GetComponent<MeshRenderer>().sharedMaterials = new[] { new Material { name = "Hull" }, new Material { name = "Glow" } };
             return model;
         }
@@ -29,7 +20,7 @@ namespace Game.Tests
         // A weapon part: its own body and trigger, its model and explosion.
         static GameObject Part(string name, string tag, float x, float y, params Type[] types)
         {
-            var part = Make(name, boss.gameObject, types);
+            var part = LevelScene.Make(name, boss.gameObject, types);
             part.tag = tag;
             part.transform.localPosition = new Vector3(x, y, 0);
             part.AddComponent<Rigidbody>();
@@ -43,21 +34,21 @@ namespace Game.Tests
         {
             MiniBossTests.StartLevel("GameLevel8Boss", "Planet 8", () =>
             {
-                var body = Make("Boss", null, typeof(CharacterController), typeof(AudioSource), typeof(FireParticleEnemy), typeof(Boss));
+                var body = LevelScene.Make("Boss", null, typeof(CharacterController), typeof(AudioSource), typeof(FireParticleEnemy), typeof(Boss));
                 body.tag = "Boss";
                 body.transform.position = new Vector3(0, 4, 5);
                 body.GetComponent<FireParticleEnemy>().enemyShip = body.transform;
                 boss = body.GetComponent<Boss>();
                 boss.shipModel = Model(body);
-                boss.exploder = Particle(body, "Exploder");
-                boss.novaExploder = Particle(body, "NovaExploder");
-                boss.rocketExploder = Particle(body, "RocketExploder");
+                boss.exploder = LevelScene.Child<ParticleSystem>(body, "Exploder");
+                boss.novaExploder = LevelScene.Child<ParticleSystem>(body, "NovaExploder");
+                boss.rocketExploder = LevelScene.Child<ParticleSystem>(body, "RocketExploder");
                 boss.frozenMat = new Material { name = "Frozen" };
                 boss.hurtMaterial = new Material { name = "Hurt" };
                 Transform player = LevelScene.Player.transform;
 
                 boss.blasterWeapon = Part("Blaster", "BossBlaster", -3, 0, typeof(FireBulletEnemy), typeof(BossBlaster));
-                var muzzle = Make("Muzzle", boss.blasterWeapon);
+                var muzzle = LevelScene.Make("Muzzle", boss.blasterWeapon);
                 muzzle.transform.localRotation = Quaternion.Euler(90, 0, 0);
                 boss.blasterWeapon.GetComponent<FireBulletEnemy>().enemyTurrets = new[] { muzzle.transform };
                 var blaster = boss.blasterWeapon.GetComponent<BossBlaster>();
@@ -69,12 +60,12 @@ namespace Game.Tests
                 beam.targetPlayer = player;
                 beam.mainTurret = boss.laserWeapon.transform;
                 beam.laserModel = Model(boss.laserWeapon);
-                beam.beamCharge = Particle(boss.laserWeapon, "Charge");
-                beam.beamWarningFlash = Particle(boss.laserWeapon, "WarningFlash");
-                beam.beamSmallP = Particle(boss.laserWeapon, "BeamSmall");
-                beam.beamNormalP = Particle(boss.laserWeapon, "BeamNormal");
-                beam.beamLargeP = Particle(boss.laserWeapon, "BeamLarge");
-                var ray = Make("Beam", boss.laserWeapon, typeof(CapsuleCollider));
+                beam.beamCharge = LevelScene.Child<ParticleSystem>(boss.laserWeapon, "Charge");
+                beam.beamWarningFlash = LevelScene.Child<ParticleSystem>(boss.laserWeapon, "WarningFlash");
+                beam.beamSmallP = LevelScene.Child<ParticleSystem>(boss.laserWeapon, "BeamSmall");
+                beam.beamNormalP = LevelScene.Child<ParticleSystem>(boss.laserWeapon, "BeamNormal");
+                beam.beamLargeP = LevelScene.Child<ParticleSystem>(boss.laserWeapon, "BeamLarge");
+                var ray = LevelScene.Make("Beam", boss.laserWeapon, typeof(CapsuleCollider));
                 ray.tag = "enemyBeam";
                 beam.beamCollider = ray.GetComponent<CapsuleCollider>();
                 beam.beamCollider.isTrigger = true;
@@ -85,7 +76,7 @@ namespace Game.Tests
                 launcher.targetPlayer = player;
                 launcher.missileModel = Model(boss.missileWeapon);
 
-                Make("ExplosionTransform", null);
+                LevelScene.Make("ExplosionTransform", null);
                 MiniBossTests.BuildMissilePool();
                 MiniBossTests.NoEnemyShips();
                 var newWave = LevelScene.Manager.GetComponent<NewWave>();

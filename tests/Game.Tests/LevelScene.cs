@@ -11,16 +11,10 @@ namespace Game.Tests
     {
         public static GameObject Player, Camera, Manager, Canvas, MoveStick, AimStick, PowerupParent;
 
-        static GameObject Make(string name, GameObject parent, params Type[] types)
+        public static GameObject Make(string name, GameObject parent, params Type[] types)
         {
             var go = new GameObject(name, types);
             if (parent != null) go.transform.parent = parent.transform;
-            return go;
-        }
-
-        static GameObject MakePrefab(string name, params Type[] types)
-        {
-            GameObject go = Engine.Prefab(name, types);
             return go;
         }
 
@@ -31,7 +25,7 @@ namespace Game.Tests
             return list;
         }
 
-        static T Child<T>(GameObject parent, string name) where T : Component => Make(name, parent, typeof(T)).GetComponent<T>();
+        public static T Child<T>(GameObject parent, string name) where T : Component => Make(name, parent, typeof(T)).GetComponent<T>();
 
         public static void Build(string planet = "Planet Tutorial")
         {
@@ -43,7 +37,7 @@ namespace Game.Tests
 
             Make("AudioManager", null, typeof(AudioSource));
             var indicators = Make("Indicators", null, typeof(EnemyIndicator)).GetComponent<EnemyIndicator>();
-            indicators.indicatorGO = MakePrefab("Indicator", typeof(SpriteRenderer), typeof(Indicator));
+            indicators.indicatorGO = Engine.Prefab("Indicator", typeof(SpriteRenderer), typeof(Indicator));
             indicators.willGrow = true;
             var pooled = Make("PooledObjects", null);
             Make("Pooled indicators", pooled);
@@ -67,8 +61,8 @@ namespace Game.Tests
             var wave = Manager.AddComponent<NewWave>();
             wave.planet = planetObject.transform;
             wave.audioSource = Manager.GetComponent<AudioSource>();
-            wave.miniBoss1 = MakePrefab("MiniBoss1", typeof(MiniBoss1));
-            wave.boss = MakePrefab("Boss", typeof(Boss));
+            wave.miniBoss1 = Engine.Prefab("MiniBoss1", typeof(MiniBoss1));
+            wave.boss = Engine.Prefab("Boss", typeof(Boss));
             Manager.AddComponent<EnableIndicators>();
             foreach (Type enable in new[] { typeof(EnableEnemy1), typeof(EnableEnemy2), typeof(EnableEnemy3), typeof(EnableEnemy4), typeof(EnableEnemy5) })
             {
@@ -213,7 +207,7 @@ namespace Game.Tests
 
         static GameObject Shot(string name, string tag, params Type[] types)
         {
-            var shot = MakePrefab(name, types);
+            var shot = Engine.Prefab(name, types);
             shot.tag = tag;
             if (tag == "playerBullet") shot.layer = 9;
             var collider = shot.AddComponent<SphereCollider>();
@@ -241,7 +235,7 @@ namespace Game.Tests
             GameObject.Find("Pooled bullets").GetComponent<ObjectPoolerEnemyBullet>().poolObject = Shot("BulletEnemy", "enemyBullet");
             Make("Pooled gauss", pooled, typeof(ObjectPoolerPlayerGauss)).GetComponent<ObjectPoolerPlayerGauss>().poolObject = Shot("BulletBlueParticle", "playerBullet");
             Make("Pooled freeze", pooled, typeof(ObjectPoolerPlayerFreeze)).GetComponent<ObjectPoolerPlayerFreeze>().poolObject = Shot("BulletFreeze", "playerBullet", typeof(DestroyFreeze));
-            var particle = MakePrefab("EnemyExplosion", typeof(ParticleSystem), typeof(DestroyParticle));
+            var particle = Engine.Prefab("EnemyExplosion", typeof(ParticleSystem), typeof(DestroyParticle));
             Make("Pooled particles", pooled, typeof(ObjectPoolerEnemyParticle)).GetComponent<ObjectPoolerEnemyParticle>().poolObject = particle;
 
             var enemies = Make("Pooled enemies", pooled);
@@ -258,7 +252,7 @@ namespace Game.Tests
         // An enemy prefab: its ship model, turret, explosion and score popup.
         public static GameObject Enemy(Type type, string name, int id)
         {
-            var enemy = MakePrefab(name, typeof(CharacterController), typeof(FireBulletEnemy), typeof(FireParticleEnemy));
+            var enemy = Engine.Prefab(name, typeof(CharacterController), typeof(FireBulletEnemy), typeof(FireParticleEnemy));
             enemy.tag = "Enemy";
             enemy.layer = 14;
             var script = (EnemyType1)enemy.AddComponent(type);
@@ -269,7 +263,7 @@ namespace Game.Tests
             script.ID = id;
             script.hurtMaterial = new Material { name = "Hurt" };
             script.frozenMat = new Material { name = "Frozen" };
-            script.scoreText = MakePrefab("ScoreText", typeof(TextMesh), typeof(ScoreText));
+            script.scoreText = Engine.Prefab("ScoreText", typeof(TextMesh), typeof(ScoreText));
             script.shotProximity = 3;
             if (id > 1) script.movementSpeed = 2;
             if (script is EnemyType3 sweeper) { sweeper.numberOfShots = 3; sweeper.shotInterval = 0.1f; }
