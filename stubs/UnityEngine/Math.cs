@@ -209,6 +209,6 @@ namespace UnityEngine
 
         public static float value => (float)rng.NextDouble();
         public static float Range(float min, float max) => min + (max - min) * (float)rng.NextDouble();
-        public static int Range(int min, int max) => max <= min ? min : rng.Next(min, max);
+        public static int Range(int min, int max) => max < min ? rng.Next(max + 1, min + 1) : max == min ? min : rng.Next(min, max);
     }
 }

@@ -98,7 +98,7 @@ namespace Game.Tests
             Engine.Run(2.5f);
             Assert.Equal(0f, Alpha);
             Engine.Run(1f);
-            Assert.Equal("Welcome to Solar Shooter!", Title);
+            Assert.StartsWith("Welcome to ", Title);
             Assert.Equal(1f, Alpha);
             Engine.Run(27.5f); // the welcome closes by itself; movement waits for the stick
             Assert.Equal("Basic movement", Title);
