@@ -143,7 +143,7 @@ public class GameUIButtons : MonoBehaviour
     private void PauseMenu()
     {
         // This runs every frame while movePause is set and only starts the fades once the pause
-        // menu is fully transparent, so a fade-out still running on it is not fought by a fade-in.
+        // menu is fully transparent; a fade-out still running on it then gives way to the fade-in.
         if(pauseMenu.GetComponent<CanvasGroup>().alpha <= 0)
         {
             // - Fades in the pause element.
@@ -182,10 +182,14 @@ public class GameUIButtons : MonoBehaviour
         scoreUI.SetActive(true);
         gameUI.SetActive(true);
 
-        // Run the fade out function on PauseMenu if it's faded in
+        // Run the fade out function on PauseMenu and OptionsMenu if they're faded in
         if (pauseMenu.GetComponent<CanvasGroup>().alpha > 0)
         {
             StartCoroutine(FadeOutElement(pauseMenu.GetComponent<CanvasGroup>()));
+        }
+        if (optionsMenu.GetComponent<CanvasGroup>().alpha > 0)
+        {
+            StartCoroutine(FadeOutElement(optionsMenu.GetComponent<CanvasGroup>()));
         }
         if (blackOverlay.GetComponent<CanvasGroup>().alpha > 0)
         {
@@ -339,11 +343,14 @@ public class GameUIButtons : MonoBehaviour
 
     IEnumerator FadeOutElement(CanvasGroup canvasGroupOut)
     {
-        while (canvasGroupOut.alpha > 0)
+        // Stops once a fade-in on the same group has raised alpha since the last step.
+        float lastAlpha = canvasGroupOut.alpha;
+        while (canvasGroupOut.alpha > 0 && canvasGroupOut.alpha <= lastAlpha)
         {
             // Speed 3 per second: from alpha 1 the fade takes about 0.33 s, or about 20 frames at
             // 60 fps. Alpha may overshoot below 0, which CanvasGroup clamps.
             canvasGroupOut.alpha -= Time.unscaledDeltaTime * 3;
+            lastAlpha = canvasGroupOut.alpha;
             yield return null;
         }
 
@@ -356,16 +363,18 @@ public class GameUIButtons : MonoBehaviour
 
     IEnumerator FadeInElement(CanvasGroup canvasGroupIn)
     {
-        // No check stops this loop, so an overlapping fade-out on the same group can make the two
-        // coroutines cancel each other.
-        while (canvasGroupIn.alpha < 1)
+        // Stops once a fade-out on the same group has lowered alpha since the last step, so the
+        // two coroutines never fight over one group.
+        float lastAlpha = canvasGroupIn.alpha;
+        while (canvasGroupIn.alpha < 1 && canvasGroupIn.alpha >= lastAlpha)
         {
             canvasGroupIn.alpha += Time.unscaledDeltaTime * 3;
+            lastAlpha = canvasGroupIn.alpha;
             yield return null;
         }
 
-        // Changes it's interactable value to true
-        canvasGroupIn.interactable = true;
+        // Changes it's interactable value to true once fully faded in
+        if (canvasGroupIn.alpha >= 1) canvasGroupIn.interactable = true;
     }
 
 

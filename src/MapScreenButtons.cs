@@ -707,9 +707,12 @@ public class MapScreenButtons : MonoBehaviour
     // Methods that help the UI
     IEnumerator FadeOutElement(CanvasGroup canvasGroupOut)
     {
-        while (canvasGroupOut.alpha > 0)
+        // Stops once a fade-in on the same group has raised alpha since the last step.
+        float lastAlpha = canvasGroupOut.alpha;
+        while (canvasGroupOut.alpha > 0 && canvasGroupOut.alpha <= lastAlpha)
         {
             canvasGroupOut.alpha -= Time.unscaledDeltaTime * 3;
+            lastAlpha = canvasGroupOut.alpha;
             yield return null;
         }
         canvasGroupOut.interactable = false; 
@@ -720,18 +723,20 @@ public class MapScreenButtons : MonoBehaviour
     }
 
     /// <summary>
-    /// Mirrors FadeOutElement at the same rate. It makes the group interactable only once alpha has
-    /// reached 1.
+    /// Mirrors FadeOutElement at the same rate, and stops once a fade-out on the same group has
+    /// lowered alpha. It makes the group interactable only once alpha has reached 1.
     /// </summary>
     IEnumerator FadeInElement(CanvasGroup canvasGroupIn)
     {
         
-        while (canvasGroupIn.alpha < 1)
+        float lastAlpha = canvasGroupIn.alpha;
+        while (canvasGroupIn.alpha < 1 && canvasGroupIn.alpha >= lastAlpha)
         {
             canvasGroupIn.alpha += Time.unscaledDeltaTime * 3;
+            lastAlpha = canvasGroupIn.alpha;
             yield return null;
         }
-        canvasGroupIn.interactable = true;
+        if (canvasGroupIn.alpha >= 1) canvasGroupIn.interactable = true;
     }
 
     void Update()

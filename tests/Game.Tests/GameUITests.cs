@@ -56,6 +56,30 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ResumeFromTheOptionsHidesThemAndPausingAgainMidFadeShowsThePauseMenu()
+        {
+            LevelScene.Play();
+            Buttons.PauseMenuPressed();
+            Engine.Run(0.5f);
+            Buttons.OptionsMenuPressed();
+            Engine.Run(0.5f);
+            Buttons.GameMenuPressed();
+            Engine.Run(0.5f);
+            Assert.Null(GameObject.Find("OptionsMenu"));
+            Assert.Equal(1f, Alpha("GameUI"));
+
+            Buttons.PauseMenuPressed();
+            Engine.Run(0.5f);
+            Buttons.GameMenuPressed();
+            Engine.Run(0.1f);
+            Buttons.PauseMenuPressed();
+            Engine.Run(1f);
+            Assert.Equal(1f, Alpha("PauseMenu"));
+            Assert.True(GameObject.Find("PauseMenu").GetComponent<CanvasGroup>().interactable);
+            Assert.Equal(1f, Alpha("BlackOverlay"));
+        }
+
+        [Fact]
         public void WaveBannersPlayTheWaveOrTheBossSoundAndGameOverItsOwn()
         {
             LevelScene.Play("Planet 1");

@@ -204,6 +204,20 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void LeavingTheOptionsWhileTheyFadeInBringsTheMenuBackInteractable()
+        {
+            Load(1);
+            Engine.Run(1f);
+            Get<MapScreenButtons>("MenuCanvas").FadeInOptionsClicked();
+            Engine.Run(0.2f);
+            Get<MapScreenButtons>("MenuCanvas").FadeInMenuClicked();
+            Engine.Run(1f);
+            Assert.False(scene["OptionsMenu"].activeSelf);
+            Assert.Equal(1f, Get<CanvasGroup>("MainMenu").alpha);
+            Assert.True(Get<CanvasGroup>("MainMenu").interactable);
+        }
+
+        [Fact]
         public void NewGameClearsTheSavedProgressAndDrawsTheFirstPathFromTheStart()
         {
             PlayerPrefs.SetInt("newGame", 1);
