@@ -19,13 +19,13 @@ public class LoadGameOver : MonoBehaviour
     IEnumerator LoadNewLevel()
     {
         yield return new WaitForSeconds(1.5f); //To make it so the scene transition can complete
-        // The async load swaps to GameOver once it finishes. The LoadScene after the loop then
-        // loads it a second time from a component that may already be unloaded.
+        // The async load swaps to GameOver once it finishes; the LoadScene after the loop loads it
+        // only if it has not.
         AsyncOperation level = SceneManager.LoadSceneAsync("GameOver");
         while (!level.isDone)
         {
             yield return level.isDone;
         }
-        SceneManager.LoadScene("GameOver");
+        if (SceneManager.GetActiveScene().name != "GameOver") SceneManager.LoadScene("GameOver");
     }
 }

@@ -67,7 +67,7 @@ public class LoadLevel : MonoBehaviour
         {
             yield return level.isDone;
         }
-        // This runs after the async load has already switched scenes.
-        SceneManager.LoadScene(levelName);
+        // The async load has switched scenes by now; load directly only if it has not.
+        if (SceneManager.GetActiveScene().name != levelName) SceneManager.LoadScene(levelName);
     }
 }

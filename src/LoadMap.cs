@@ -28,6 +28,6 @@ public class LoadMap : MonoBehaviour {
 			yield return async.isDone;
 		}
 		// Reached only after the asynchronous load reports done.
-		SceneManager.LoadScene("MapScreen");	//Loading required assets and unloading old scene
+		if (SceneManager.GetActiveScene().name != "MapScreen") SceneManager.LoadScene("MapScreen");	//Loading required assets and unloading old scene
 	}
 }

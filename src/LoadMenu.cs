@@ -29,6 +29,6 @@ public class LoadMenu : MonoBehaviour {
 			yield return async.isDone;
 		}
 		// Reached only after the asynchronous load reports done.
-		SceneManager.LoadScene("MainMenu");	//Loading required assets and unloading old scene
+		if (SceneManager.GetActiveScene().name != "MainMenu") SceneManager.LoadScene("MainMenu");	//Loading required assets and unloading old scene
 	}
 }

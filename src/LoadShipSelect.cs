@@ -29,6 +29,6 @@ public class LoadShipSelect : MonoBehaviour {
 			yield return async.isDone;
 		}
 		// Runs only after the asynchronous load has reported done.
-		SceneManager.LoadScene("ShipSelection");	//Loading required assets and unloading old scene
+		if (SceneManager.GetActiveScene().name != "ShipSelection") SceneManager.LoadScene("ShipSelection");	//Loading required assets and unloading old scene
 	}
 }

@@ -28,6 +28,6 @@ public class LoadTutorial : MonoBehaviour {
 			yield return async.isDone;
 		}
 		// Runs only after the asynchronous load has reported done.
-		SceneManager.LoadScene("GameLevelTutorial");	//Loading required assets and unloading old scene
+		if (SceneManager.GetActiveScene().name != "GameLevelTutorial") SceneManager.LoadScene("GameLevelTutorial");	//Loading required assets and unloading old scene
 	}
 }
