@@ -15,8 +15,8 @@ public class FadeInMusic : MonoBehaviour {
     [Range(0.0f, 1.0f)] public float volume = 0.5f;
 
     /// <summary>
-    /// Once set, these flags are never cleared here, so a fade keeps running every frame. If both
-    /// are set, both fades run in the same frame.
+    /// Once set, a flag stays set, so its fade keeps running every frame. Each click clears the
+    /// other flag, so the two fades never run in the same frame.
     /// </summary>
     private bool startFadeIn = false;
     private bool startFadeOut = false;
@@ -34,11 +34,13 @@ public class FadeInMusic : MonoBehaviour {
     public void FadeInClicked()
     {
         startFadeIn = true;
+        startFadeOut = false;
     }
 
     public void FadeOutClicked()
     {
         startFadeOut = true;
+        startFadeIn = false;
     }
 	
     void FadeInTheMusic (float fadeSpeed)

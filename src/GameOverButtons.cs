@@ -105,10 +105,10 @@ public class GameOverButtons : MonoBehaviour
 						 			PlayerPrefs.GetFloat("GameLevel8BossCompletionTime");
 
 						// Total seconds are split into minutes and seconds, e.g. 135.4 s gives
-						// "02" and "15". The seconds keep their fraction, so formatting with "00"
-						// rounds them, and 59.6 s shows as "60".
+						// "02" and "15". The seconds are floored like the minutes, so 59.6 s shows
+						// as "59" and never as "60".
 						string minutesPath11 = Mathf.Floor(timeFinal / 60).ToString("00");
-						string secondsPath11 = (timeFinal % 60).ToString("00");
+						string secondsPath11 = Mathf.Floor(timeFinal % 60).ToString("00");
 
 						// The game-over and victory tables get the same text, so whichever panel
 						// fades in already shows the route's scores, the time and the total.
@@ -150,7 +150,7 @@ public class GameOverButtons : MonoBehaviour
 									PlayerPrefs.GetFloat("GameLevel8BossCompletionTime");
 						
 						string minutesPath12 = Mathf.Floor(timeFinal / 60).ToString("00");
-						string secondsPath12 = (timeFinal % 60).ToString("00");
+						string secondsPath12 = Mathf.Floor(timeFinal % 60).ToString("00");
 						
 						scoreTextG.text = PlayerPrefs.GetInt("GameLevel1Score").ToString() + "\n" +
 								   PlayerPrefs.GetInt("GameLevel2Score").ToString() + "\n" +
@@ -196,7 +196,7 @@ public class GameOverButtons : MonoBehaviour
 									PlayerPrefs.GetFloat("GameLevel8BossCompletionTime");
 						
 						string minutesPath22 = Mathf.Floor(timeFinal / 60).ToString("00");
-						string secondsPath22 = (timeFinal % 60).ToString("00");
+						string secondsPath22 = Mathf.Floor(timeFinal % 60).ToString("00");
 
 						scoreTextG.text = PlayerPrefs.GetInt("GameLevel1Score").ToString() + "\n" +
 								   PlayerPrefs.GetInt("GameLevel3Score").ToString() + "\n" +
@@ -236,7 +236,7 @@ public class GameOverButtons : MonoBehaviour
 							PlayerPrefs.GetFloat("GameLevel8BossCompletionTime");
 						
 						string minutesPath23 = Mathf.Floor(timeFinal / 60).ToString("00");
-						string secondsPath23 = (timeFinal % 60).ToString("00");
+						string secondsPath23 = Mathf.Floor(timeFinal % 60).ToString("00");
 						
 						scoreTextG.text = PlayerPrefs.GetInt("GameLevel1Score").ToString() + "\n" +
 								   PlayerPrefs.GetInt("GameLevel3Score").ToString() + "\n" +

@@ -202,7 +202,7 @@ public class MapScreenButtons : MonoBehaviour
 
                         // Use well calculations to calculate the earned minutes and seconds
                         string levelMinutes = Mathf.Floor(timeLevel1Text / 60).ToString("00");
-                        string levelSeconds = (timeLevel1Text % 60).ToString("00");
+                        string levelSeconds = Mathf.Floor(timeLevel1Text % 60).ToString("00");
 
                         // Adjust upgrade currency
                         int currCrc = PlayerPrefs.GetInt("upgradeCurrency");
@@ -250,7 +250,7 @@ public class MapScreenButtons : MonoBehaviour
 
                     // Use well calculations to calculate the earned minutes and seoconds
                     string levelMinutes = Mathf.Floor(timeLevel1Text / 60).ToString("00");
-                    string levelSeconds = (timeLevel1Text % 60).ToString("00");
+                    string levelSeconds = Mathf.Floor(timeLevel1Text % 60).ToString("00");
 
                     // Adjust upgrade currency
                     int currCrc = PlayerPrefs.GetInt("upgradeCurrency");
@@ -290,7 +290,7 @@ public class MapScreenButtons : MonoBehaviour
 
                     // Use well calculations to calculate the earned minutes and seoconds
                     string levelMinutes = Mathf.Floor(timeLevel1Text / 60).ToString("00");
-                    string levelSeconds = (timeLevel1Text % 60).ToString("00");
+                    string levelSeconds = Mathf.Floor(timeLevel1Text % 60).ToString("00");
 
                     // Adjust upgrade currency
                     int currCrc = PlayerPrefs.GetInt("upgradeCurrency");
@@ -329,7 +329,7 @@ public class MapScreenButtons : MonoBehaviour
                     string upgradeCrcText = upgradeCrc.ToString();
                     // Use well calculations to calculate the earned minutes and seoconds
                     string levelMinutes = Mathf.Floor(timeLevel1Text / 60).ToString("00");
-                    string levelSeconds = (timeLevel1Text % 60).ToString("00");
+                    string levelSeconds = Mathf.Floor(timeLevel1Text % 60).ToString("00");
 
                     // Adjust upgrade currency
                     int currCrc = PlayerPrefs.GetInt("upgradeCurrency");
@@ -369,7 +369,7 @@ public class MapScreenButtons : MonoBehaviour
 
                     // Use well calculations to calculate the earned minutes and seoconds
                     string levelMinutes = Mathf.Floor(timeLevel1Text / 60).ToString("00");
-                    string levelSeconds = (timeLevel1Text % 60).ToString("00");
+                    string levelSeconds = Mathf.Floor(timeLevel1Text % 60).ToString("00");
 
                     // Adjust upgrade currency
                     int currCrc = PlayerPrefs.GetInt("upgradeCurrency");
@@ -408,7 +408,7 @@ public class MapScreenButtons : MonoBehaviour
                     string upgradeCrcText = upgradeCrc.ToString();
                     // Use well calculations to calculate the earned minutes and seoconds
                     string levelMinutes = Mathf.Floor(timeLevel1Text / 60).ToString("00");
-                    string levelSeconds = (timeLevel1Text % 60).ToString("00");
+                    string levelSeconds = Mathf.Floor(timeLevel1Text % 60).ToString("00");
 
                     // Adjust upgrade currency
                     int currCrc = PlayerPrefs.GetInt("upgradeCurrency");
@@ -447,7 +447,7 @@ public class MapScreenButtons : MonoBehaviour
                     string upgradeCrcText = upgradeCrc.ToString();
                     // Use well calculations to calculate the earned minutes and seoconds
                     string levelMinutes = Mathf.Floor(timeLevel1Text / 60).ToString("00");
-                    string levelSeconds = (timeLevel1Text % 60).ToString("00");
+                    string levelSeconds = Mathf.Floor(timeLevel1Text % 60).ToString("00");
 
                     // Adjust upgrade currency
                     int currCrc = PlayerPrefs.GetInt("upgradeCurrency");
@@ -486,7 +486,7 @@ public class MapScreenButtons : MonoBehaviour
                     string upgradeCrcText = upgradeCrc.ToString();
                     // Use well calculations to calculate the earned minutes and seoconds
                     string levelMinutes = Mathf.Floor(timeLevel1Text / 60).ToString("00");
-                    string levelSeconds = (timeLevel1Text % 60).ToString("00");
+                    string levelSeconds = Mathf.Floor(timeLevel1Text % 60).ToString("00");
 
                     // Adjust upgrade currency
                     startDescriptionText.enabled = false;
