@@ -77,6 +77,7 @@ namespace Game.Tests
             Assert.Equal(1f, Alpha("PauseMenu"));
             Assert.True(GameObject.Find("PauseMenu").GetComponent<CanvasGroup>().interactable);
             Assert.Equal(1f, Alpha("BlackOverlay"));
+            Assert.Null(GameObject.Find("GameUI"));
         }
 
         [Fact]
