@@ -60,7 +60,7 @@ public class CameraEdgeColliders : MonoBehaviour {
             1);
 
         left.center = new Vector3(
-            mainCamera.ScreenToWorldPoint(new Vector3(0, 0, 0)).x + 0.4f, //move the left collider just outside the darker/background image
+            mainCamera.ScreenToWorldPoint(new Vector3(0, 0, 0)).x - 0.8f, //move the left collider just outside the darker/background image
             0,
             0);
 

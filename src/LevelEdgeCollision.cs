@@ -57,9 +57,8 @@ public class LevelEdgeCollision : MonoBehaviour {
             mainCamera.ScreenToWorldPoint(new Vector3(0, Screen.height * 2, 0)).y + 1.2f, //full height of screen
             1);
 
-        // Left offset is 0.4 while the other sides use 0.8.
         left.center = new Vector3(
-            mainCamera.ScreenToWorldPoint(new Vector3(0, 0, 0)).x + 0.4f, //move the left collider just outside the darker/background image
+            mainCamera.ScreenToWorldPoint(new Vector3(0, 0, 0)).x - 0.8f, //move the left collider just outside the darker/background image
             0,
             0);
 
