@@ -232,6 +232,7 @@ namespace Game.Tests
             Assert.Equal(nw, GameObject.Find("NW").GetComponent<LineRenderer>().positions[0]);
             Assert.True(GameObject.Find("Top").GetComponent<BoxCollider>().center.y > GameObject.Find("Bottom").GetComponent<BoxCollider>().center.y);
             Assert.True(GameObject.Find("Right").GetComponent<BoxCollider>().center.x > GameObject.Find("Left").GetComponent<BoxCollider>().center.x);
+            Assert.Equal(-GameObject.Find("Right").GetComponent<BoxCollider>().center.x, left.GetComponent<BoxCollider>().center.x, 3);
         }
 
         [Fact]
