@@ -489,9 +489,9 @@ public class PlayerControls : MonoBehaviour
                 if (gameManager.vibrationEnabled)
                     VibrationManager.Vibrate(10);
 
-                // If the end-of-freeze sound is still playing when firing starts again, it is
-                // replaced by the looping freeze sound.
-                if (weaponAudioSource.clip.name == "FreezeEndSound" && weaponAudioSource.isPlaying)
+                // If the end-of-freeze sound is still set when firing starts again, playing or
+                // not, it is replaced by the looping freeze sound.
+                if (weaponAudioSource.clip.name == "FreezeEndSound")
                 {
                     weaponAudioSource.Stop();
                     weaponAudioSource.clip = freezeSound;

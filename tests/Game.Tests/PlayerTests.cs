@@ -137,6 +137,23 @@ namespace Game.Tests
             Assert.True(Active(pool) > 0);
         }
 
+        [Fact]
+        public void FreezeFiredAgainAfterItsEndSoundHasPlayedSoundsTheFreezeAgain()
+        {
+            StartLevel(ship: 4);
+            AudioSource sound = LevelScene.Player.transform.Find("WeaponSound").GetComponent<AudioSource>();
+            Drag(LevelScene.AimStick, 50, 0);
+            Engine.Run(0.2f);
+            Release(LevelScene.AimStick);
+            Engine.Run(0.2f);
+            Assert.Equal("FreezeEndSound", sound.clip.name);
+            sound.Stop(); // the end sound has run out
+            Drag(LevelScene.AimStick, 50, 0);
+            Engine.Step(0.02f);
+            Assert.Equal("FreezeSound", sound.clip.name);
+            Assert.True(sound.isPlaying && sound.loop);
+        }
+
         static GameObject Powerup(string name)
         {
             GameObject power = LevelScene.PowerupParent.transform.Find(name).gameObject;
