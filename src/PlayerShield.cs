@@ -25,6 +25,7 @@ public class PlayerShield : MonoBehaviour
 	NewWave newWaveScript;
 	ScoreManager scoreManager;
 	Material initMat;
+	bool gameOverStarted;
 	#endregion
 	#region Public variables
 	[Header("Materials")]
@@ -147,8 +148,8 @@ public class PlayerShield : MonoBehaviour
 			shieldCharge = shieldCharge - 0.3f;
 			SetMaxShield (shieldCharge);
 			StartCoroutine (BlinkRed ());
-			// A beam hit while the shield is down starts GameOver again on every step the contact
-			// lasts.
+			// A beam hit while the shield is down starts GameOver; only the first one of the
+			// contact runs.
 			if (!shieldEnabled)
 			{
 				maxShield = 0;
@@ -249,6 +250,9 @@ public class PlayerShield : MonoBehaviour
 	/// </summary>
 	IEnumerator GameOver() 
 	{
+		// A life is lost once: later calls while the ship is exploding do nothing.
+		if (gameOverStarted) yield break;
+		gameOverStarted = true;
 		if (gameManager.vibrationEnabled) VibrationManager.Vibrate (1000);
 		gameManager.controlsEnabled = false;
 		playerExplode.Emit(1);

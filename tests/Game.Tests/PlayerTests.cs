@@ -233,6 +233,23 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void StayingInABeamWithTheShieldEmptyCostsOneLife()
+        {
+            StartLevel(lives: 3);
+            Engine.Run(1.5f);
+            for (int i = 0; i < 5; i++) Hit("Missile");
+            Engine.Run(0.3f);
+            var beam = new GameObject("Beam", typeof(SphereCollider)) { tag = "enemyBeam" };
+            beam.GetComponent<SphereCollider>().isTrigger = true;
+            beam.transform.position = LevelScene.Player.transform.position;
+            Engine.Run(1f);
+            Assert.Equal(3, GameObject.Find("PlayerExplosionYellow").GetComponent<ParticleSystem>().emitted);
+            Engine.Run(5f);
+            Assert.Equal("LoadingScreenMap", SceneManager.GetActiveScene().name);
+            Assert.Equal(2, PlayerPrefs.GetInt("playerLives"));
+        }
+
+        [Fact]
         public void CameraFollowsTheShipInsideTheEdges()
         {
             StartLevel();
