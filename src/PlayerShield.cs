@@ -327,6 +327,7 @@ public class PlayerShield : MonoBehaviour
 		}
 		yield return new WaitForSeconds(0.3f);
 		playerBody.GetComponent<Renderer> ().material = initMat;
+		turretBody.GetComponent<Renderer> ().material = shipMaterial [0];
 		turretGun.GetComponent<Renderer> ().material = shipMaterial [0];
 		yield return new WaitForSeconds(0.3f);
 		if (shieldCharge < 5)
