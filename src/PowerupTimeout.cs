@@ -10,6 +10,8 @@ public class PowerupTimeout : MonoBehaviour
 {
 	void OnEnable()
 	{
+		// Shown again when it comes back, if it was taken or hidden during a blink.
+		GetComponent<Renderer>().enabled = true;
 		StartCoroutine (StartCountdown());
 	}
 	IEnumerator StartCountdown()

@@ -198,6 +198,25 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void APowerupTakenWhileBlinkedOffShowsWhenItComesBack()
+        {
+            StartLevel();
+            GameObject power = LevelScene.PowerupParent.transform.Find("DamageMultiplier").gameObject;
+            Vector3 away = LevelScene.Player.transform.position + new Vector3(5, 5, 0);
+            power.transform.position = away;
+            power.SetActive(true);
+            Engine.Run(10.1f);
+            Assert.False(power.GetComponent<MeshRenderer>().enabled);
+            power.transform.position = LevelScene.Player.transform.position;
+            Engine.Step(0.02f);
+            Assert.False(power.activeSelf);
+            power.transform.position = away;
+            power.SetActive(true);
+            Engine.Step();
+            Assert.True(power.GetComponent<MeshRenderer>().enabled);
+        }
+
+        [Fact]
         public void HitsDrainTheShieldByTheirAmountsAndItRechargesAfterASecond()
         {
             StartLevel();
