@@ -66,6 +66,7 @@ public class PlayerControls : MonoBehaviour
     private bool powerScore;
     public bool powerDamage;
     public bool powerWeapon;
+    private Dictionary<string, int> powerPickups = new Dictionary<string, int>(); //How many pickups of each power are still timing
 
     //Boss scripts, used for damage calculation
     private MiniBoss1 miniBossScript;
@@ -598,6 +599,8 @@ public class PlayerControls : MonoBehaviour
     //Powers that can be enabled are score, damage, weapon, extra health and armour
     IEnumerator EnablePower(string powerUp)
     {
+        powerPickups[powerUp] = powerPickups.ContainsKey(powerUp) ? powerPickups[powerUp] + 1 : 1;
+
         //Toggles the necesarry power
         switch (powerUp)
         {
@@ -606,8 +609,8 @@ public class PlayerControls : MonoBehaviour
                 powerScoreImage.fillAmount = 1;
                 powerActive = true;
 
-                // The multiplier doubles only when it is not already active, but the end case
-                // always halves it. Two overlapping pickups reach the end branch twice.
+                // The multiplier doubles only when it is not already active, and only the last of
+                // overlapping pickups reaches the end case that halves it.
                 if(!ScoreManager.current.scorePowerup)
                 {
                     ScoreManager.current.scorePowerup = true;
@@ -636,8 +639,10 @@ public class PlayerControls : MonoBehaviour
         }
 
         // Each pickup runs its own timer. A second pickup of the same kind resets the image fill,
-        // but the first coroutine's end still switches the effect off.
+        // so the first coroutine's end leaves the effect on for the second one to switch off.
         yield return new WaitForSeconds(powerTime);
+        if (--powerPickups[powerUp] > 0)
+            yield break;
 
         //Disables the necesarry power
         switch (powerUp)

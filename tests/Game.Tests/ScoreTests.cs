@@ -55,6 +55,24 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TwoScorePowerupsInARowHalveTheMultiplierOnceWhenTheyEnd()
+        {
+            LevelScene.Play();
+            GameObject power = LevelScene.PowerupParent.transform.Find("ScoreMultiplier").gameObject;
+            for (int i = 0; i < 2; i++)
+            {
+                power.transform.position = LevelScene.Player.transform.position;
+                power.SetActive(true);
+                Engine.Run(1f);
+            }
+            Engine.Run(13f);
+            KillOne();
+            Assert.Equal(4, Score.comboMulti);
+            Engine.Run(7f);
+            Assert.Equal(2, Score.comboMulti);
+        }
+
+        [Fact]
         public void TenSecondsWithoutAKillOrAHitEndTheComboAndAnEnemyLosesWorthWithTime()
         {
             LevelScene.Play();
