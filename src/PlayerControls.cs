@@ -233,7 +233,7 @@ public class PlayerControls : MonoBehaviour
             thePlayer.GetComponent<Rigidbody>().AddForce(movementMove.x * movementSpeed, movementMove.y * movementSpeed, 0, ForceMode.Impulse);
 
             //Rotates the body of the player ship in the beggining while the player is moving, sort of like a dip while moving forwards and backwards like a test flight
-            playerBody.transform.rotation = Quaternion.Euler(new Vector3((CnInputManager.GetAxis("Vertical") + 90) * dipFactor, 0, -CnInputManager.GetAxis("Horizontal") * dipFactor));
+            playerBody.transform.rotation = Quaternion.Euler(new Vector3(CnInputManager.GetAxis("Vertical") * dipFactor + 90, 0, -CnInputManager.GetAxis("Horizontal") * dipFactor));
         }
         else
         {
