@@ -137,6 +137,23 @@ namespace Game.Tests
             Assert.True(Active(pool) > 0);
         }
 
+        [Fact]
+        public void FreezeFiredAgainAfterItsEndSoundHasPlayedSoundsTheFreezeAgain()
+        {
+            StartLevel(ship: 4);
+            AudioSource sound = LevelScene.Player.transform.Find("WeaponSound").GetComponent<AudioSource>();
+            Drag(LevelScene.AimStick, 50, 0);
+            Engine.Run(0.2f);
+            Release(LevelScene.AimStick);
+            Engine.Run(0.2f);
+            Assert.Equal("FreezeEndSound", sound.clip.name);
+            sound.Stop(); // the end sound has run out
+            Drag(LevelScene.AimStick, 50, 0);
+            Engine.Step(0.02f);
+            Assert.Equal("FreezeSound", sound.clip.name);
+            Assert.True(sound.isPlaying && sound.loop);
+        }
+
         static GameObject Powerup(string name)
         {
             GameObject power = LevelScene.PowerupParent.transform.Find(name).gameObject;
@@ -181,6 +198,25 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void APowerupTakenWhileBlinkedOffShowsWhenItComesBack()
+        {
+            StartLevel();
+            GameObject power = LevelScene.PowerupParent.transform.Find("DamageMultiplier").gameObject;
+            Vector3 away = LevelScene.Player.transform.position + new Vector3(5, 5, 0);
+            power.transform.position = away;
+            power.SetActive(true);
+            Engine.Run(10.1f);
+            Assert.False(power.GetComponent<MeshRenderer>().enabled);
+            power.transform.position = LevelScene.Player.transform.position;
+            Engine.Step(0.02f);
+            Assert.False(power.activeSelf);
+            power.transform.position = away;
+            power.SetActive(true);
+            Engine.Step();
+            Assert.True(power.GetComponent<MeshRenderer>().enabled);
+        }
+
+        [Fact]
         public void HitsDrainTheShieldByTheirAmountsAndItRechargesAfterASecond()
         {
             StartLevel();
@@ -216,6 +252,23 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void StayingInABeamWithTheShieldEmptyCostsOneLife()
+        {
+            StartLevel(lives: 3);
+            Engine.Run(1.5f);
+            for (int i = 0; i < 5; i++) Hit("Missile");
+            Engine.Run(0.3f);
+            var beam = new GameObject("Beam", typeof(SphereCollider)) { tag = "enemyBeam" };
+            beam.GetComponent<SphereCollider>().isTrigger = true;
+            beam.transform.position = LevelScene.Player.transform.position;
+            Engine.Run(1f);
+            Assert.Equal(3, GameObject.Find("PlayerExplosionYellow").GetComponent<ParticleSystem>().emitted);
+            Engine.Run(5f);
+            Assert.Equal("LoadingScreenMap", SceneManager.GetActiveScene().name);
+            Assert.Equal(2, PlayerPrefs.GetInt("playerLives"));
+        }
+
+        [Fact]
         public void CameraFollowsTheShipInsideTheEdges()
         {
             StartLevel();
@@ -232,6 +285,7 @@ namespace Game.Tests
             Assert.Equal(nw, GameObject.Find("NW").GetComponent<LineRenderer>().positions[0]);
             Assert.True(GameObject.Find("Top").GetComponent<BoxCollider>().center.y > GameObject.Find("Bottom").GetComponent<BoxCollider>().center.y);
             Assert.True(GameObject.Find("Right").GetComponent<BoxCollider>().center.x > GameObject.Find("Left").GetComponent<BoxCollider>().center.x);
+            Assert.Equal(-GameObject.Find("Right").GetComponent<BoxCollider>().center.x, left.GetComponent<BoxCollider>().center.x, 3);
         }
 
         [Fact]
