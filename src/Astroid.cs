@@ -265,16 +265,28 @@ public class Astroid : MonoBehaviour
 
     void OnEnable()
     {
-        // Runs again on every enable from the pool. After 20 s, 50 damage removes any asteroid
-        // holding less than 51 health.
+        // Runs again on every enable from the pool. After 20 s the asteroid goes back to the
+        // pool.
         StartCoroutine(DeathTimer());
+        // Deactivation stops Trigger(), so a reused asteroid clears the contact flag here.
+        isColliding = false;
     }
 
     //kill enemy if dosnt die in 20 seconds will put it onto the pool again.
     IEnumerator DeathTimer()
     {
         yield return new WaitForSeconds(20);
-        takeDamage(50);
+        // A whole asteroid goes back unsplit; 50 damage sends a piece back whole.
+        if (asteroidCanBeSplit)
+        {
+            asteroidHealth = asteroidInitHealth;
+            sCollider.isTrigger = true;
+            gameObject.SetActive(false);
+        }
+        else
+        {
+            takeDamage(50);
+        }
     }
 
     void Update()

@@ -101,6 +101,33 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void APieceRammedToPiecesStillRamsWhenItComesBackAndATimedOutAsteroidDoesNotSplit()
+        {
+            StartField();
+            Engine.Run(2f);
+            Astroid first = Assert.Single(Asteroids());
+            for (int i = 0; i < 4; i++) MiniBossTests.Shoot(first.gameObject, "Pooled gauss");
+            Astroid piece = System.Array.Find(Asteroids(), a => a.asteroidHealth == 5f);
+            piece.transform.position = LevelScene.Player.transform.position;
+            Engine.Step(0.02f);
+            Assert.False(piece.gameObject.activeSelf);
+
+            Engine.Run(4f);
+            Assert.True(piece.gameObject.activeSelf);
+            // The first ram shoved the ship away; it is stopped for the second.
+            Rigidbody ship = LevelScene.Player.GetComponent<Rigidbody>();
+            ship.velocity = Vector3.zero;
+            piece.transform.position = ship.transform.position - piece.GetComponent<Rigidbody>().velocity * 0.02f;
+            Engine.Step(0.02f);
+            Assert.True(piece.asteroidHealth < 20f);
+
+            // Left alone for 20 s, a whole asteroid goes back to the pool without splitting.
+            GameObject.Find("AsteroidSpawner").SetActive(false);
+            Engine.Run(20f);
+            Assert.Empty(Asteroids());
+        }
+
+        [Fact]
         public void OverlappingAsteroidsPushEachOtherApart()
         {
             StartField();
