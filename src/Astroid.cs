@@ -283,10 +283,7 @@ public class Astroid : MonoBehaviour
             sCollider.isTrigger = true;
             gameObject.SetActive(false);
         }
-        else
-        {
-            takeDamage(50);
-        }
+        else takeDamage(50);
     }
 
     void Update()

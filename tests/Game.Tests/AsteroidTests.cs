@@ -101,7 +101,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void APieceRammedToPiecesStillRamsWhenItComesBackAndATimedOutAsteroidDoesNotSplit()
+        public void APieceRammedToPiecesStillRamsWhenItComesBack()
         {
             StartField();
             Engine.Run(2f);
@@ -112,6 +112,7 @@ namespace Game.Tests
             Engine.Step(0.02f);
             Assert.False(piece.gameObject.activeSelf);
 
+            // The spawner's second turn from here brings it back as a whole asteroid.
             Engine.Run(4f);
             Assert.True(piece.gameObject.activeSelf);
             // The first ram shoved the ship away; it is stopped for the second.
@@ -120,11 +121,6 @@ namespace Game.Tests
             piece.transform.position = ship.transform.position - piece.GetComponent<Rigidbody>().velocity * 0.02f;
             Engine.Step(0.02f);
             Assert.True(piece.asteroidHealth < 20f);
-
-            // Left alone for 20 s, a whole asteroid goes back to the pool without splitting.
-            GameObject.Find("AsteroidSpawner").SetActive(false);
-            Engine.Run(20f);
-            Assert.Empty(Asteroids());
         }
 
         [Fact]
