@@ -348,12 +348,12 @@ public class Boss : MonoBehaviour
         health -= damage;
 
         // Any hit that leaves more than 1 health flashes the hurt material; a killing hit starts
-        // the explosion instead, and dead stops it from starting twice.
+        // the next wave and the explosion instead, and dead stops them from starting twice.
         if( health > 1 ) StartCoroutine( FlashWhenHit( ) );
-        else
+        else if( !dead )
         {
             gameManager.GetComponent<NewWave>().CreateNewWave();
-            if( !dead ) StartCoroutine( ExplodeShip( ) );
+            StartCoroutine( ExplodeShip( ) );
         }
 
         // Dropping under 500 health moves phase 1 to phase 2 once and drops battle mode, which
@@ -373,8 +373,13 @@ public class Boss : MonoBehaviour
     public void takeDamage( float damage, int weaponHit )
     {
         // Weapon hits also count against the body health, so shooting a weapon brings the boss
-        // closer to death as well.
+        // closer to death as well, and the hit that empties it kills the boss.
         health -= damage;
+        if( health <= 1 && !dead )
+        {
+            gameManager.GetComponent<NewWave>().CreateNewWave();
+            StartCoroutine( ExplodeShip( ) );
+        }
 
         switch( weaponHit )
         {
@@ -382,10 +387,9 @@ public class Boss : MonoBehaviour
                 StartCoroutine( blasterWeaponScript.FlashWhenHit( ) );
 
                 blasterHealth -= damage;
-                // The phase < 3 check keeps phase at 3 or below, and a disabled weapon moves the
-                // phase on by one; only the first loss out of phase 1 also calls a new wave and
-                // leaves battle mode.
-                if( blasterHealth < 1 && phase < 3 )
+                // A weapon under 1 health is disabled and moves the phase on by one, up to 3; only
+                // the first loss out of phase 1 also calls a new wave and leaves battle mode.
+                if( blasterHealth < 1 )
                 {
                     StartCoroutine( DisableShip( blasterWeapon ) );
 
@@ -394,7 +398,7 @@ public class Boss : MonoBehaviour
                         gameManager.GetComponent<NewWave>().CreateNewWave();
                         battleMode = false;
                     }
-                    ++phase;
+                    if( phase < 3 ) ++phase;
                 }
                 break;
 
@@ -402,7 +406,7 @@ public class Boss : MonoBehaviour
                 StartCoroutine( laserWeaponScript.FlashWhenHit( ) );
 
                 laserHealth -= damage;
-                if( laserHealth < 1 && phase < 3 )
+                if( laserHealth < 1 )
                 {
                     StartCoroutine( DisableShip( laserWeapon ) );
 
@@ -411,7 +415,7 @@ public class Boss : MonoBehaviour
                         gameManager.GetComponent<NewWave>().CreateNewWave();
                         battleMode = false;
                     }
-                    ++phase;
+                    if( phase < 3 ) ++phase;
                 }
                 break;
 
@@ -419,7 +423,7 @@ public class Boss : MonoBehaviour
                 StartCoroutine( missileWeaponScript.FlashWhenHit( ) );
 
                 missileHealth -= damage;
-                if( missileHealth < 1 && phase < 3 )
+                if( missileHealth < 1 )
                 {
                     StartCoroutine( DisableShip( missileWeapon ) );
 
@@ -428,7 +432,7 @@ public class Boss : MonoBehaviour
                         gameManager.GetComponent<NewWave>().CreateNewWave();
                         battleMode = false;
                     }
-                    ++phase;
+                    if( phase < 3 ) ++phase;
                 }
                 break;
         }

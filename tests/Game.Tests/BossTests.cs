@@ -156,6 +156,21 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ItsLastHealthLostOnAWeaponKillsTheBossAndLaterHitsBringNoMoreWaves()
+        {
+            StartBossLevel(2, b => { b.blasterHealth = 1; b.health = 3; });
+            Engine.Run(1.5f);
+            NewWave newWave = LevelScene.Manager.GetComponent<NewWave>();
+            MiniBossTests.Shoot(boss.blasterWeapon);
+            Assert.Equal(3, newWave.currentWave);
+            MiniBossTests.Shoot(boss.laserWeapon);
+            Assert.True(boss.novaExploder.isPlaying);
+            Assert.Equal(4, newWave.currentWave);
+            MiniBossTests.Shoot(boss.gameObject);
+            Assert.Equal(4, newWave.currentWave);
+        }
+
+        [Fact]
         public void FallingUnderFiveHundredStartsPhaseTwoAndTheNextWaveOnce()
         {
             StartBossLevel(2, b => b.health = 501);
