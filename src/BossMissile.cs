@@ -89,6 +89,8 @@ public class BossMissile : MonoBehaviour
 	//Take damage from Player and affect health and death
 	virtual public void takeDamage(float damage)
 	{
+		// A missile that an armed contact has just exploded keeps its fresh health for reuse.
+		if (!gameObject.activeSelf) return;
 		health -= damage;
 		Debug.Log (damage);
 		// Health below 1 explodes the missile, so with the default 10, total damage over 9 is

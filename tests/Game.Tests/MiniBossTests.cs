@@ -188,5 +188,18 @@ namespace Game.Tests
             for (int i = 0; i < 9; i++) Shoot(missile);
             Assert.True(missile.activeSelf);
         }
+
+        [Fact]
+        public void AShotOnAnArmedMissileBlowsItUpOnceAndItComesBackFresh()
+        {
+            StartMissileLevel().Fire();
+            GameObject missile = ActiveMissile();
+            while (missile.GetComponent<BossMissile>().movementSpeed > 0.7f) Engine.Step(0.02f);
+            Engine.Step(0.02f);
+            Shoot(missile, "Pooled gauss");
+            Assert.False(missile.activeSelf);
+            Assert.Equal(1, Active("Pooled particles"));
+            Assert.Equal(10f, missile.GetComponent<BossMissile>().health);
+        }
     }
 }
