@@ -192,11 +192,11 @@ public class NewWave : MonoBehaviour
             }
         }
         else
-        {   // If level has been completed, begin switching to the EndScreen scene.
-            switchingWave = true;
+        {   // If level has been completed, begin switching to the EndScreen scene. No wave switch
+            // starts here: its targets are left from the last one, and the ending moves the ship.
             levelComplete = true;
-            // currentWave is set to 5 so SwitchWave leaves the controls disabled and DisplayWaveUI
-            // shows none of the numbered wave texts.
+            // currentWave is set to 5 so a switch still under way leaves the controls disabled and
+            // DisplayWaveUI shows none of the numbered wave texts.
             currentWave = 5;
             gameManager.levelComplete = levelComplete;
             // The score is saved before the end sequence begins in Update.

@@ -171,6 +171,19 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ItsDeathInTheLastBattleLeavesTheCameraToTheEnding()
+        {
+            StartBossLevel(4, b => b.health = 2);
+            Engine.Run(1.5f);
+            Vector3 camera = LevelScene.Camera.transform.position;
+            MiniBossTests.Shoot(boss.blasterWeapon);
+            Engine.Run(3f);
+            Assert.Equal("Boss defeated", Banner());
+            Assert.Equal(camera, LevelScene.Camera.transform.position);
+            Assert.False(LevelScene.Camera.GetComponent<CameraFollow>().enabled);
+        }
+
+        [Fact]
         public void FallingUnderFiveHundredStartsPhaseTwoAndTheNextWaveOnce()
         {
             StartBossLevel(2, b => b.health = 501);
