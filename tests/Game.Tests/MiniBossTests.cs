@@ -190,10 +190,11 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AShotOnAnArmedMissileBlowsItUpOnceAndItComesBackFresh()
+        public void AShotOnAnArmedMissileBlowsItUpAndItComesBackFresh()
         {
             StartMissileLevel().Fire();
             GameObject missile = ActiveMissile();
+            // Armed on the step after its homing ends.
             while (missile.GetComponent<BossMissile>().movementSpeed > 0.7f) Engine.Step(0.02f);
             Engine.Step(0.02f);
             Shoot(missile, "Pooled gauss");
