@@ -101,6 +101,29 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void APieceRammedToPiecesStillRamsWhenItComesBack()
+        {
+            StartField();
+            Engine.Run(2f);
+            Astroid first = Assert.Single(Asteroids());
+            for (int i = 0; i < 4; i++) MiniBossTests.Shoot(first.gameObject, "Pooled gauss");
+            Astroid piece = System.Array.Find(Asteroids(), a => a.asteroidHealth == 5f);
+            piece.transform.position = LevelScene.Player.transform.position;
+            Engine.Step(0.02f);
+            Assert.False(piece.gameObject.activeSelf);
+
+            // The spawner's second turn from here brings it back as a whole asteroid.
+            Engine.Run(4f);
+            Assert.True(piece.gameObject.activeSelf);
+            // The first ram shoved the ship away; it is stopped for the second.
+            Rigidbody ship = LevelScene.Player.GetComponent<Rigidbody>();
+            ship.velocity = Vector3.zero;
+            piece.transform.position = ship.transform.position - piece.GetComponent<Rigidbody>().velocity * 0.02f;
+            Engine.Step(0.02f);
+            Assert.True(piece.asteroidHealth < 20f);
+        }
+
+        [Fact]
         public void OverlappingAsteroidsPushEachOtherApart()
         {
             StartField();
