@@ -9,6 +9,7 @@ public class EnemyIndicator : MonoBehaviour
     public GameObject indicatorGO;                              // This variable stores the indicator prefab that is used then the growing class is spawned
     public bool willGrow;                                       // Will the indicator list grow?
     public int ID;                                              // This ID controls assinging of different enemies towards the same indicator
+    private int lastID;                                         // The last new ID given out; it never goes down, so a new ID is never a live enemy's
     private Transform IndicatorsPoolParent;                     // This variable stores the transform from Pooled Indicators gameobject.
     public static EnemyIndicator current;                       // This is a singleton object of the EnemyIndicator - used when reading the current class from other scripts
     public EnableIndicators enableIndicator;                    // Shortcut to the class EnableIndicator
@@ -71,7 +72,7 @@ public class EnemyIndicator : MonoBehaviour
         } else // If the ID equals 0 - give the enemy a new ID
         {
             // Assigns the enemies an ID
-            enemy.gameObject.GetComponent<EnemyType1>().ID = enemiesList.Count;
+            enemy.gameObject.GetComponent<EnemyType1>().ID = ++lastID;
         }
         // Spawns the indicator object
         enableIndicator.Spawn(enemy);
@@ -81,7 +82,8 @@ public class EnemyIndicator : MonoBehaviour
     public void RemoveIndicator(int ID)
     {
             // Removes each enemy's indicator based on the the enemyIndicator's id
-            for (int j = 0; j < enemiesList.Count; j++)
+            // Walks the list from its end, so no enemy is skipped when one is removed
+            for (int j = enemiesList.Count - 1; j >= 0; j--)
             {
                 // If the current Enemy's ID is equal to the passed ID - remove the enemy
                 if (enemiesList[j].gameObject.GetComponent<EnemyType1>().ID == ID)
@@ -100,9 +102,6 @@ public class EnemyIndicator : MonoBehaviour
             {
                 // Disables the indicator so it can be returned to the pool
                 indicatorsList[i].SetActive(false);
-                // The indicator is also taken out of indicatorsList, so it never goes back to the
-                // pool and the pool shrinks; the index shifts here as well.
-                indicatorsList.Remove(indicatorsList[i]);
             }
         }
     }
@@ -141,6 +140,8 @@ public class EnemyIndicator : MonoBehaviour
     // This directive returns a not used indicator id
     public void ReturnNotUsedIDs()
     {
+        // No inactive indicator leaves the ID at 0, so the enemy gets a new one
+        ID = 0;
         // Iterate the list
         for(int i = 0; i < indicatorsList.Count; i++)
         {

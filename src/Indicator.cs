@@ -32,8 +32,9 @@ public class Indicator : MonoBehaviour
             RotateToFaceTarget();
         } else
         {
-            // Disables the indicator
+            // Disables the indicator, and keeps the rest of this Update from turning it back on
             gameObject.SetActive(false);
+            return;
         }
 
         // Check if the target is visable first
@@ -41,8 +42,6 @@ public class Indicator : MonoBehaviour
         {
             // Lerps between transparant and colored
             spriteRenderer.color = Color.Lerp(A, B, Time.time * speed);
-            // SetActive(false) above does not stop the rest of this Update, so this line can turn
-            // the indicator straight back on while the enemy is in view.
             gameObject.SetActive(true);
         }
         else if(!IsVisibleToCamera(TargetTransform) && CheckEnemyBattleState(TargetTransform))
