@@ -411,9 +411,12 @@ public class EnemyType1 : MonoBehaviour
                 // Each freeze hit multiplies the speed again, so repeated hits slow the ship until
                 // it drops below 0.3.
                 movementSpeed *= playerControlScript.freezePower;
+                // A hit that kills the ship neither freezes nor kills it again: dying has already
+                // reset its speed and health for reuse.
+                bool killed = health - playerControlScript.freezeDamage < 1;
                 takeDamage(playerControlScript.freezeDamage);
 
-                if (movementSpeed < 0.3f)
+                if (movementSpeed < 0.3f && !killed)
                 {
                     // With powerWeapon on, a slowed ship takes 500 damage instead of freezing.
                     if (!playerControlScript.powerWeapon)

@@ -91,8 +91,12 @@ public class EnemyType2 : EnemyType1
                 moveRando = 1;
             }
         }
-        else if (timeSinceMove > maxTimeBetweenMoves)
+        // Past maxTimeBetweenMoves a new spot is picked whatever the roll or the cooldown.
+        if (timeSinceMove > maxTimeBetweenMoves)
+        {
             CalculatePosition();
+            timeSinceMove = .01f;
+        }
     }
 
 

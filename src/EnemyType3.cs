@@ -70,14 +70,15 @@ public class EnemyType3 : EnemyType2
 
     protected override void MoveFrequency()
     {
-        // Within 2 units of either edge the ship picks the opposite edge and may fire a burst.
-        if (controller.transform.position.x > rightEdgeCollider.position.x - 2)
+        // Within 2 units of the edge it is heading for, the ship picks the opposite edge and may
+        // fire a burst; right is false while it heads right.
+        if (controller.transform.position.x > rightEdgeCollider.position.x - 2 && !right)
         {
             AcquireTarget(controller);
             if (canShoot) StartCoroutine(shootingInterval(shotInterval));
         }
 
-        if (controller.transform.position.x < leftEdgeCollider.position.x + 2)
+        if (controller.transform.position.x < leftEdgeCollider.position.x + 2 && right)
         {
             AcquireTarget(controller);
             if (canShoot) StartCoroutine(shootingInterval(shotInterval));

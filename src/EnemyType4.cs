@@ -19,6 +19,14 @@ public class EnemyType4 : EnemyType3
 		currentScoreValue = scoreValue;
 	}
 	
+	// Unlike EnemyType3, no first pass to the right edge is started: the unit keeps to the inner
+	// points that AcquireTarget picks.
+	protected override void OnEnable()
+	{
+		isFrozen = false;
+		enemyIndicatorManager.CreateIndicator(transform);
+	}
+	
 	protected override void MoveAI()
 	{
 		// Step scales with remaining distance, so the unit slows as it nears targetPos and never
@@ -57,11 +65,11 @@ public class EnemyType4 : EnemyType3
 				moveWait = 1;
 			}
 		}
-		else
+		// Past maxTimeBetweenMoves a new point is picked regardless of the dice roll or the cooldown.
+		if(timeSinceMove > maxTimeBetweenMoves)
 		{
-			// Past maxTimeBetweenMoves a new point is picked regardless of the dice roll.
-			if(timeSinceMove > maxTimeBetweenMoves)
-				AcquireTarget(controller);
+			AcquireTarget(controller);
+			timeSinceMove = 0.01f;
 		}
 	}
 	
@@ -86,6 +94,5 @@ public class EnemyType4 : EnemyType3
 		}
 		
 		Timers();
-		lifeTimer += Time.deltaTime;
 	}
 }

@@ -105,6 +105,65 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AFreezeShotThatKillsTheShipPaysOnceAndTheShipComesBackMoving()
+        {
+            LevelScene.Play();
+            EnemyType1 enemy = LevelScene.Spawn(1, -3, 4);
+            Engine.Step();
+            // With the weapon boost, a freeze shot that kills the ship pays for it once.
+            LevelScene.Player.GetComponent<PlayerControls>().powerWeapon = true;
+            enemy.takeDamage(4);
+            Shoot(ObjectPoolerPlayerFreeze.current.GetPooledObject(), enemy.transform.position);
+            Engine.Run(0.1f);
+            Assert.False(enemy.gameObject.activeSelf);
+            Assert.Equal(100f, ScoreManager.current.score);
+
+            // Without it, the ship such a shot killed comes back at its own speed, not frozen.
+            LevelScene.Player.GetComponent<PlayerControls>().powerWeapon = false;
+            Assert.Same(enemy, LevelScene.Spawn(1, -3, 4));
+            Engine.Step();
+            enemy.takeDamage(4);
+            Shoot(ObjectPoolerPlayerFreeze.current.GetPooledObject(), enemy.transform.position);
+            Engine.Run(0.1f);
+            Assert.Same(enemy, LevelScene.Spawn(1, 3, 4));
+            Engine.Run(1f);
+            Assert.Equal(0.2f, enemy.movementSpeed);
+            Assert.True(Vector3.Distance(new Vector3(3, 4, 0), enemy.transform.position) > 0.1f);
+        }
+
+        [Fact]
+        public void ASweeperAtAnEdgeTurnsBackAcrossTheScreen()
+        {
+            LevelScene.Play();
+            EnemyType1 sweeper = LevelScene.Spawn(3, 3, 0);
+            Engine.Run(0.8f);
+            Assert.True(sweeper.transform.position.x < 2, sweeper.transform.position.ToString());
+        }
+
+        [Fact]
+        public void ADrifterKeepsInsideTheEdgesAndMovesAgainOnceItHasWaitedTheLongest()
+        {
+            LevelScene.Play();
+            // The player waits at the bottom, out of the unit's way.
+            LevelScene.Player.transform.position = new Vector3(0, -5, 0);
+            var drifter = (EnemyType4)LevelScene.Spawn(4, 0, 3);
+            drifter.timeToMove = 1;
+            drifter.maxTimeBetweenMoves = 3;
+            Engine.Run(0.1f);
+            // Its first roll moved it; from now on the dice never come up.
+            drifter.timeToMove = 1000000;
+            var at = new System.Collections.Generic.List<Vector3>();
+            for (int i = 0; i < 300; i++)
+            {
+                Engine.Step(0.02f);
+                at.Add(drifter.transform.position);
+                Assert.True(System.Math.Abs(at[i].x) <= 2 && System.Math.Abs(at[i].y) <= 4, at[i].ToString());
+            }
+            Assert.True(Vector3.Distance(at[140], at[220]) > 1);
+            Assert.True(Vector3.Distance(at[250], at[280]) < 0.1f);
+        }
+
+        [Fact]
         public void HardLevelsFillThePoolsFromTheHardPrefabsAndTheLevelPicksTheMaterial()
         {
             PlayerPrefs.SetInt("selectedLevel", 4);
