@@ -8,7 +8,7 @@ using UnityEngine;
 /// </summary>
 public class Astroid : MonoBehaviour
 {
-    [RangeAttribute(0, 10)]
+    [Range(0, 10)]
     public float frozenState;
 
     [Header("Material reference")]

@@ -6,13 +6,13 @@ using UnityEngine.UI;
 /// </summary>
 public class GameManagerGameOver : MonoBehaviour
 {
-	[HeaderAttribute("Device")]
-	[ReadOnlyAttribute]
+	[Header("Device")]
+	[ReadOnly]
 	public bool deviceHasVibration;
-	[ReadOnlyAttribute]
+	[ReadOnly]
 	public bool vibrationEnabled;
-	[HeaderAttribute("Options")]
-	[ReadOnlyAttribute]
+	[Header("Options")]
+	[ReadOnly]
 	public bool optionsVibrationEnabled;
 
 	// Use this for initialization

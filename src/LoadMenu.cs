@@ -8,7 +8,7 @@ using System.Collections;
 /// time that it stalls on the loading screen, before it actually opens the new scene.
 /// </summary>
 public class LoadMenu : MonoBehaviour {
-	[TextAreaAttribute(6, 10)]
+	[TextArea(6, 10)]
 	public string scriptDescription = "This script is used to load a scene in the loading screen. It has Async loading, meaning that it will load in assets in the time that it stalls on the loading screen, before it actually opens the new scene." +
 										"\n\nAuthors:\nAlex Morgan, X0000000 - Lead programmer";
 

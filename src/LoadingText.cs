@@ -21,7 +21,7 @@ public class LoadingText : MonoBehaviour
 	{
 		// The scene must contain an object named "loadingText" with a Text component, or this
 		// lookup throws.
-		loadingText = GameObject.Find ("loadingText").GetComponent<UnityEngine.UI.Text>();
+		loadingText = GameObject.Find ("loadingText").GetComponent<Text>();
 	}
 
 	IEnumerator TextDots()

@@ -14,7 +14,7 @@ public class ObjectPoolerAsteroidParticle : MonoBehaviour
 	public int pooledAmount = 10;
 	[Header("Is the pool dynamic?")]
 	public bool willGrow = true;
-	[ReadOnlyAttribute]
+	[ReadOnly]
 	List<GameObject> pooledObjects;
 	public static ObjectPoolerAsteroidParticle current;
 	private Transform particlePoolParent;

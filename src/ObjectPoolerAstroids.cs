@@ -14,7 +14,7 @@ public class ObjectPoolerAstroids : MonoBehaviour
 	public int pooledAmount = 20;
 	[Header("Is the pool dynamic?")]
 	public bool willGrow = true;
-	[ReadOnlyAttribute]
+	[ReadOnly]
 	List<GameObject> pooledObjects;
 	public static ObjectPoolerAstroids current;
 	private Transform astroidsPoolParent;
