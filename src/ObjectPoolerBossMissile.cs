@@ -41,10 +41,10 @@ public class ObjectPoolerBossMissile : MonoBehaviour
 		pooledObjects = new List<GameObject> ();
 		for (int i = 0; i < pooledAmount; i++) 
 		{
-			GameObject asteroid = (GameObject) Instantiate (poolObject);
-			asteroid.transform.parent = missilePoolParent;
-			asteroid.SetActive (false);
-			pooledObjects.Add (asteroid);
+			GameObject missile = (GameObject) Instantiate (poolObject);
+			missile.transform.parent = missilePoolParent;
+			missile.SetActive (false);
+			pooledObjects.Add (missile);
 		}
 	}
 
@@ -65,10 +65,10 @@ public class ObjectPoolerBossMissile : MonoBehaviour
 		// cannot grow, this returns null and the caller must handle that.
 		if (willGrow) 
 		{
-			GameObject asteroid = (GameObject)Instantiate (poolObject);
-			pooledObjects.Add (asteroid);
-			asteroid.transform.parent = missilePoolParent;
-			return asteroid;
+			GameObject missile = (GameObject)Instantiate (poolObject);
+			pooledObjects.Add (missile);
+			missile.transform.parent = missilePoolParent;
+			return missile;
 		}
 		return null;
 	}

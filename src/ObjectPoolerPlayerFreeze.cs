@@ -47,10 +47,10 @@ public class ObjectPoolerPlayerFreeze : MonoBehaviour {
 		pooledObjects = new List<GameObject> ();
 		for (int i = 0; i < pooledAmount; i++)
 		{
-			GameObject j = (GameObject)Instantiate (poolObject);
-			j.transform.parent = freezePoolParent;
-			j.SetActive (false);
-			pooledObjects.Add (j);
+			GameObject freeze = (GameObject)Instantiate (poolObject);
+			freeze.transform.parent = freezePoolParent;
+			freeze.SetActive (false);
+			pooledObjects.Add (freeze);
 		}
 	}
 
@@ -65,10 +65,10 @@ public class ObjectPoolerPlayerFreeze : MonoBehaviour {
 		}
 		if (willGrow) 
 		{
-			GameObject j = (GameObject)Instantiate (poolObject);
-			pooledObjects.Add (j);
-			j.transform.parent = freezePoolParent;
-			return j;
+			GameObject freeze = (GameObject)Instantiate (poolObject);
+			pooledObjects.Add (freeze);
+			freeze.transform.parent = freezePoolParent;
+			return freeze;
 		}
 
 		// Reached only when every object is in use and willGrow is false, so callers must handle

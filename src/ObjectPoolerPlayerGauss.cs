@@ -46,10 +46,10 @@ public class ObjectPoolerPlayerGauss : MonoBehaviour {
 		pooledObjects = new List<GameObject> ();
 		for (int i = 0; i < pooledAmount; i++)
 		{
-			GameObject j = (GameObject)Instantiate (poolObject);
-			j.transform.parent = gaussPoolParent;
-			j.SetActive (false);
-			pooledObjects.Add (j);
+			GameObject gauss = (GameObject)Instantiate (poolObject);
+			gauss.transform.parent = gaussPoolParent;
+			gauss.SetActive (false);
+			pooledObjects.Add (gauss);
 		}
 	}
 
@@ -64,10 +64,10 @@ public class ObjectPoolerPlayerGauss : MonoBehaviour {
 		}
 		if (willGrow) 
 		{
-			GameObject j = (GameObject)Instantiate (poolObject);
-			pooledObjects.Add (j);
-			j.transform.parent = gaussPoolParent;
-			return j;
+			GameObject gauss = (GameObject)Instantiate (poolObject);
+			pooledObjects.Add (gauss);
+			gauss.transform.parent = gaussPoolParent;
+			return gauss;
 		}
 
 		// Returned when all objects are active and growth is off, so callers must check for null.
