@@ -24,18 +24,18 @@ public class PlanetProgress : MonoBehaviour
         Transform pos;
         // Indexes 0 to 7, as Random.Range with ints excludes the upper bound; both lists need at
         // least 8 entries.
-        int random = Random.Range(0, 8);
+        int randomPlanet = Random.Range(0, 8);
         // Yields only 1 or 2, choosing one of the first two spawn points; the else branch is a
         // fallback to the first.
-        int random2 = Random.Range(1, 3);
+        int randomPosition = Random.Range(1, 3);
         // With no saved level this stays 0, which takes the random planet branch.
         int currentLevel = 0;
 
-        if (random2 == 1)
+        if (randomPosition == 1)
         {
             pos = listOfPos[0];
         }
-        else if (random2 == 2)
+        else if (randomPosition == 2)
         {
             pos = listOfPos[1];
         }
@@ -55,8 +55,8 @@ public class PlanetProgress : MonoBehaviour
         switch (currentLevel)
         {
             case 0:
-                Instantiate(listOfPlanets[random], pos.position, listOfPlanets[random].transform.rotation);
-                background.sprite = listOfBGs[random];
+                Instantiate(listOfPlanets[randomPlanet], pos.position, listOfPlanets[randomPlanet].transform.rotation);
+                background.sprite = listOfBGs[randomPlanet];
                 break;
             case 1:
                 Instantiate(listOfPlanets[0], pos.position, listOfPlanets[0].transform.rotation);
@@ -95,8 +95,8 @@ public class PlanetProgress : MonoBehaviour
             default:
                 // Any level above 8 gets a random planet, but with the rotation of the first
                 // prefab.
-                Instantiate(listOfPlanets[random], pos.position, listOfPlanets[0].transform.rotation);
-                background.sprite = listOfBGs[random];
+                Instantiate(listOfPlanets[randomPlanet], pos.position, listOfPlanets[0].transform.rotation);
+                background.sprite = listOfBGs[randomPlanet];
                 break;
         }
     }
