@@ -261,7 +261,7 @@ public class EnemyType1 : MonoBehaviour
         scoreManager.LifeTimerAdd(lifeTimer);
 
         //Powerup Generators!
-        if (Random.Range(1, ((int) (target.GetComponent<PlayerShield>().maxShield) - NewWave.arrayOfEnemies.Count) / 5) == 1 && !isTutorial)
+        if (Random.Range(1, (target.GetComponent<PlayerShield>().maxShield - NewWave.arrayOfEnemies.Count) / 5) == 1 && !isTutorial)
         {
             // Picks one of five power-ups with equal odds; an already active one is not moved or
             // spawned again.

@@ -15,10 +15,8 @@ public class MiniBoss1 : EnemyType1
    {
       //Setting up the indicator manager
       enemyIndicatorManager = GameObject.Find("Indicators").GetComponent<EnemyIndicator>();
-      // Zeroing health and then adding bossHealth sets health to the Inspector value, which can be
-      // 50 to 250.
-      health -= health;
-      health += bossHealth;
+      // Sets health to the Inspector value, which can be 50 to 250.
+      health = bossHealth;
    } 
 
    protected override void ShootPlayer()
