@@ -54,7 +54,7 @@ public class MapScreenButtons : MonoBehaviour
     /// and then clears the flag.
     /// </summary>
     private bool fadeIn = false;
-    private bool fadeOut = false;
+    private bool fadeLevelUI = false;
     private bool fadeOptions = false;
     private bool fadeStart = false;
 
@@ -143,11 +143,8 @@ public class MapScreenButtons : MonoBehaviour
                 // shown once.
                 if (newGame == 1)
                 {
-                    
-                    bool newGame2 = true;
-
                     // If the tutorial is enabled then a new game message should appear
-                    if (tutorialEnabled && newGame2)
+                    if (tutorialEnabled)
                     {
                         // Pauses gameplay while the hint is up. TutorialAcceptClicked sets the
                         // time scale back to 1.
@@ -191,18 +188,17 @@ public class MapScreenButtons : MonoBehaviour
                     else
                     {
                         // If the player finished the first level a small description text will be displayed
-                        int scoreLevel1 = PlayerPrefs.GetInt("GameLevel1Score");
-                        string scoreLevel1Text = scoreLevel1.ToString();
-                        float timeLevel1Text = PlayerPrefs.GetFloat("GameLevel1CompletionTime");
-                        string levelTimeSum = timeLevel1Text.ToString();
+                        int levelScore = PlayerPrefs.GetInt("GameLevel1Score");
+                        string levelScoreText = levelScore.ToString();
+                        float levelTime = PlayerPrefs.GetFloat("GameLevel1CompletionTime");
                         
                         // Upgrade currency will be earned based on score annd a random no (based on score)
-                        int upgradeCrc = (scoreLevel1 / 75) + Random.Range(0, 25);
+                        int upgradeCrc = (levelScore / 75) + Random.Range(0, 25);
                         string upgradeCrcText = upgradeCrc.ToString();
 
                         // Use well calculations to calculate the earned minutes and seconds
-                        string levelMinutes = Mathf.Floor(timeLevel1Text / 60).ToString("00");
-                        string levelSeconds = Mathf.Floor(timeLevel1Text % 60).ToString("00");
+                        string levelMinutes = Mathf.Floor(levelTime / 60).ToString("00");
+                        string levelSeconds = Mathf.Floor(levelTime % 60).ToString("00");
 
                         // Adjust upgrade currency
                         int currCrc = PlayerPrefs.GetInt("upgradeCurrency");
@@ -218,7 +214,7 @@ public class MapScreenButtons : MonoBehaviour
                         // line count.
                         startDescriptionSCategories.text = "Level score:" + "\nLevel time:" + "\n\n\n        earned:";
 
-                        startDescriptionScore.text = scoreLevel1Text + "\n" + levelMinutes + ":" + levelSeconds + "\n\n\n" + upgradeCrcText;
+                        startDescriptionScore.text = levelScoreText + "\n" + levelMinutes + ":" + levelSeconds + "\n\n\n" + upgradeCrcText;
                         startCanvas.GetComponent<CanvasGroup>().alpha = 1;
                         startCanvas.GetComponent<CanvasGroup>().interactable = true;
                         // Pauses until the player accepts. Fades use unscaled time, so the panel
@@ -240,17 +236,16 @@ public class MapScreenButtons : MonoBehaviour
                 else
                 {
                     // If the player finished the level a small description text will be displayed
-                    int scoreLevel1 = PlayerPrefs.GetInt("GameLevel2Score");
-                    string scoreLevel1Text = scoreLevel1.ToString();
-                    float timeLevel1Text = PlayerPrefs.GetFloat("GameLevel2CompletionTime");
-                    string levelTimeSum = timeLevel1Text.ToString();
+                    int levelScore = PlayerPrefs.GetInt("GameLevel2Score");
+                    string levelScoreText = levelScore.ToString();
+                    float levelTime = PlayerPrefs.GetFloat("GameLevel2CompletionTime");
                     // Upgrade currency will be earned based on score annd a random no (based on score)
-                    int upgradeCrc = (scoreLevel1 / 75) + Random.Range(0, 25);
+                    int upgradeCrc = (levelScore / 75) + Random.Range(0, 25);
                     string upgradeCrcText = upgradeCrc.ToString();
 
                     // Use well calculations to calculate the earned minutes and seoconds
-                    string levelMinutes = Mathf.Floor(timeLevel1Text / 60).ToString("00");
-                    string levelSeconds = Mathf.Floor(timeLevel1Text % 60).ToString("00");
+                    string levelMinutes = Mathf.Floor(levelTime / 60).ToString("00");
+                    string levelSeconds = Mathf.Floor(levelTime % 60).ToString("00");
 
                     // Adjust upgrade currency
                     int currCrc = PlayerPrefs.GetInt("upgradeCurrency");
@@ -261,7 +256,7 @@ public class MapScreenButtons : MonoBehaviour
                     startTitleText.text = "Level 2 complete!";
                     startDescriptionSCategories.text = "Level score:" + "\nLevel time:" + "\n\n\n        earned:";
 
-                    startDescriptionScore.text = scoreLevel1Text + "\n" + levelMinutes + ":" + levelSeconds + "\n\n\n" + upgradeCrcText;
+                    startDescriptionScore.text = levelScoreText + "\n" + levelMinutes + ":" + levelSeconds + "\n\n\n" + upgradeCrcText;
                     startCanvas.GetComponent<CanvasGroup>().alpha = 1;
                     startCanvas.GetComponent<CanvasGroup>().interactable = true;
                     Time.timeScale = 0;
@@ -280,17 +275,16 @@ public class MapScreenButtons : MonoBehaviour
                 else
                 {
                     // If the player finished the level a small description text will be displayed
-                    int scoreLevel1 = PlayerPrefs.GetInt("GameLevel3Score");
-                    string scoreLevel1Text = scoreLevel1.ToString();
-                    float timeLevel1Text = PlayerPrefs.GetFloat("GameLevel3CompletionTime");
-                    string levelTimeSum = timeLevel1Text.ToString();
+                    int levelScore = PlayerPrefs.GetInt("GameLevel3Score");
+                    string levelScoreText = levelScore.ToString();
+                    float levelTime = PlayerPrefs.GetFloat("GameLevel3CompletionTime");
                     // Upgrade currency will be earned based on score annd a random no (based on score)
-                    int upgradeCrc = (scoreLevel1 / 75) + Random.Range(0, 25);
+                    int upgradeCrc = (levelScore / 75) + Random.Range(0, 25);
                     string upgradeCrcText = upgradeCrc.ToString();
 
                     // Use well calculations to calculate the earned minutes and seoconds
-                    string levelMinutes = Mathf.Floor(timeLevel1Text / 60).ToString("00");
-                    string levelSeconds = Mathf.Floor(timeLevel1Text % 60).ToString("00");
+                    string levelMinutes = Mathf.Floor(levelTime / 60).ToString("00");
+                    string levelSeconds = Mathf.Floor(levelTime % 60).ToString("00");
 
                     // Adjust upgrade currency
                     int currCrc = PlayerPrefs.GetInt("upgradeCurrency");
@@ -301,7 +295,7 @@ public class MapScreenButtons : MonoBehaviour
                     startTitleText.text = "Level 3 complete!";
                     startDescriptionSCategories.text = "Level score:" + "\nLevel time:" + "\n\n\n        earned:";
 
-                    startDescriptionScore.text = scoreLevel1Text + "\n" + levelMinutes + ":" + levelSeconds + "\n\n\n" + upgradeCrcText;
+                    startDescriptionScore.text = levelScoreText + "\n" + levelMinutes + ":" + levelSeconds + "\n\n\n" + upgradeCrcText;
                     startCanvas.GetComponent<CanvasGroup>().alpha = 1;
                     startCanvas.GetComponent<CanvasGroup>().interactable = true;
                     Time.timeScale = 0;
@@ -320,16 +314,15 @@ public class MapScreenButtons : MonoBehaviour
                 else
                 {
                     // If the player finished the level a small description text will be displayed
-                    int scoreLevel1 = PlayerPrefs.GetInt("GameLevel4Score");
-                    string scoreLevel1Text = scoreLevel1.ToString();
-                    float timeLevel1Text = PlayerPrefs.GetFloat("GameLevel4CompletionTime");
-                    string levelTimeSum = timeLevel1Text.ToString();
+                    int levelScore = PlayerPrefs.GetInt("GameLevel4Score");
+                    string levelScoreText = levelScore.ToString();
+                    float levelTime = PlayerPrefs.GetFloat("GameLevel4CompletionTime");
                     // Upgrade currency will be earned based on score annd a random no (based on score)
-                    int upgradeCrc = (scoreLevel1 / 75) + Random.Range(0, 25);
+                    int upgradeCrc = (levelScore / 75) + Random.Range(0, 25);
                     string upgradeCrcText = upgradeCrc.ToString();
                     // Use well calculations to calculate the earned minutes and seoconds
-                    string levelMinutes = Mathf.Floor(timeLevel1Text / 60).ToString("00");
-                    string levelSeconds = Mathf.Floor(timeLevel1Text % 60).ToString("00");
+                    string levelMinutes = Mathf.Floor(levelTime / 60).ToString("00");
+                    string levelSeconds = Mathf.Floor(levelTime % 60).ToString("00");
 
                     // Adjust upgrade currency
                     int currCrc = PlayerPrefs.GetInt("upgradeCurrency");
@@ -340,7 +333,7 @@ public class MapScreenButtons : MonoBehaviour
                     startTitleText.text = "Level 4 complete!";
                     startDescriptionSCategories.text = "Level score:" + "\nLevel time:" + "\n\n\n        earned:";
 
-                    startDescriptionScore.text = scoreLevel1Text + "\n" + levelMinutes + ":" + levelSeconds + "\n\n\n" + upgradeCrcText;
+                    startDescriptionScore.text = levelScoreText + "\n" + levelMinutes + ":" + levelSeconds + "\n\n\n" + upgradeCrcText;
                     startCanvas.GetComponent<CanvasGroup>().alpha = 1;
                     startCanvas.GetComponent<CanvasGroup>().interactable = true;
                     Time.timeScale = 0;
@@ -359,17 +352,16 @@ public class MapScreenButtons : MonoBehaviour
                 else
                 {
                     // If the player finished the level a small description text will be displayed
-                    int scoreLevel1 = PlayerPrefs.GetInt("GameLevel5Score");
-                    string scoreLevel1Text = scoreLevel1.ToString();
-                    float timeLevel1Text = PlayerPrefs.GetFloat("GameLevel5CompletionTime");
-                    string levelTimeSum = timeLevel1Text.ToString();
+                    int levelScore = PlayerPrefs.GetInt("GameLevel5Score");
+                    string levelScoreText = levelScore.ToString();
+                    float levelTime = PlayerPrefs.GetFloat("GameLevel5CompletionTime");
                     // Upgrade currency will be earned based on score annd a random no (based on score)
-                    int upgradeCrc = (scoreLevel1 / 75) + Random.Range(0, 25);
+                    int upgradeCrc = (levelScore / 75) + Random.Range(0, 25);
                     string upgradeCrcText = upgradeCrc.ToString();
 
                     // Use well calculations to calculate the earned minutes and seoconds
-                    string levelMinutes = Mathf.Floor(timeLevel1Text / 60).ToString("00");
-                    string levelSeconds = Mathf.Floor(timeLevel1Text % 60).ToString("00");
+                    string levelMinutes = Mathf.Floor(levelTime / 60).ToString("00");
+                    string levelSeconds = Mathf.Floor(levelTime % 60).ToString("00");
 
                     // Adjust upgrade currency
                     int currCrc = PlayerPrefs.GetInt("upgradeCurrency");
@@ -380,7 +372,7 @@ public class MapScreenButtons : MonoBehaviour
                     startTitleText.text = "Level 5 complete!";
                     startDescriptionSCategories.text = "Level score:" + "\nLevel time:" + "\n\n\n        earned:";
 
-                    startDescriptionScore.text = scoreLevel1Text + "\n" + levelMinutes + ":" + levelSeconds + "\n\n\n" + upgradeCrcText;
+                    startDescriptionScore.text = levelScoreText + "\n" + levelMinutes + ":" + levelSeconds + "\n\n\n" + upgradeCrcText;
                     startCanvas.GetComponent<CanvasGroup>().alpha = 1;
                     startCanvas.GetComponent<CanvasGroup>().interactable = true;
                     Time.timeScale = 0;
@@ -399,16 +391,15 @@ public class MapScreenButtons : MonoBehaviour
                 else
                 {
                     // If the player finished the level a small description text will be displayed
-                    int scoreLevel1 = PlayerPrefs.GetInt("GameLevel6Score");
-                    string scoreLevel1Text = scoreLevel1.ToString();
-                    float timeLevel1Text = PlayerPrefs.GetFloat("GameLevel6CompletionTime");
-                    string levelTimeSum = timeLevel1Text.ToString();
+                    int levelScore = PlayerPrefs.GetInt("GameLevel6Score");
+                    string levelScoreText = levelScore.ToString();
+                    float levelTime = PlayerPrefs.GetFloat("GameLevel6CompletionTime");
                     // Upgrade currency will be earned based on score annd a random no (based on score)
-                    int upgradeCrc = (scoreLevel1 / 75) + Random.Range(0, 25);
+                    int upgradeCrc = (levelScore / 75) + Random.Range(0, 25);
                     string upgradeCrcText = upgradeCrc.ToString();
                     // Use well calculations to calculate the earned minutes and seoconds
-                    string levelMinutes = Mathf.Floor(timeLevel1Text / 60).ToString("00");
-                    string levelSeconds = Mathf.Floor(timeLevel1Text % 60).ToString("00");
+                    string levelMinutes = Mathf.Floor(levelTime / 60).ToString("00");
+                    string levelSeconds = Mathf.Floor(levelTime % 60).ToString("00");
 
                     // Adjust upgrade currency
                     int currCrc = PlayerPrefs.GetInt("upgradeCurrency");
@@ -419,7 +410,7 @@ public class MapScreenButtons : MonoBehaviour
                     startTitleText.text = "Level 6 complete!";
                     startDescriptionSCategories.text = "Level score:" + "\nLevel time:" + "\n\n\n        earned:";
 
-                    startDescriptionScore.text = scoreLevel1Text + "\n" + levelMinutes + ":" + levelSeconds + "\n\n\n" + upgradeCrcText;
+                    startDescriptionScore.text = levelScoreText + "\n" + levelMinutes + ":" + levelSeconds + "\n\n\n" + upgradeCrcText;
                     startCanvas.GetComponent<CanvasGroup>().alpha = 1;
                     startCanvas.GetComponent<CanvasGroup>().interactable = true;
                     Time.timeScale = 0;
@@ -438,16 +429,15 @@ public class MapScreenButtons : MonoBehaviour
                 else
                 {
                     // If the player finished the level a small description text will be displayed
-                    int scoreLevel1 = PlayerPrefs.GetInt("GameLevel7AsteroidFieldScore");
-                    string scoreLevel1Text = scoreLevel1.ToString();
-                    float timeLevel1Text = PlayerPrefs.GetFloat("GameLevel7AsteroidFieldCompletionTime");
-                    string levelTimeSum = timeLevel1Text.ToString();
+                    int levelScore = PlayerPrefs.GetInt("GameLevel7AsteroidFieldScore");
+                    string levelScoreText = levelScore.ToString();
+                    float levelTime = PlayerPrefs.GetFloat("GameLevel7AsteroidFieldCompletionTime");
                     // Upgrade currency will be earned based on score annd a random no (based on score)
-                    int upgradeCrc = (scoreLevel1 / 75) + Random.Range(0, 25);
+                    int upgradeCrc = (levelScore / 75) + Random.Range(0, 25);
                     string upgradeCrcText = upgradeCrc.ToString();
                     // Use well calculations to calculate the earned minutes and seoconds
-                    string levelMinutes = Mathf.Floor(timeLevel1Text / 60).ToString("00");
-                    string levelSeconds = Mathf.Floor(timeLevel1Text % 60).ToString("00");
+                    string levelMinutes = Mathf.Floor(levelTime / 60).ToString("00");
+                    string levelSeconds = Mathf.Floor(levelTime % 60).ToString("00");
 
                     // Adjust upgrade currency
                     int currCrc = PlayerPrefs.GetInt("upgradeCurrency");
@@ -458,7 +448,7 @@ public class MapScreenButtons : MonoBehaviour
                     startTitleText.text = "Level 7 complete!";
                     startDescriptionSCategories.text = "Level score:" + "\nLevel time:" + "\n\n\n        earned:";
 
-                    startDescriptionScore.text = scoreLevel1Text + "\n" + levelMinutes + ":" + levelSeconds + "\n\n\n" + upgradeCrcText;
+                    startDescriptionScore.text = levelScoreText + "\n" + levelMinutes + ":" + levelSeconds + "\n\n\n" + upgradeCrcText;
                     startCanvas.GetComponent<CanvasGroup>().alpha = 1;
                     startCanvas.GetComponent<CanvasGroup>().interactable = true;
                     Time.timeScale = 0;
@@ -477,16 +467,15 @@ public class MapScreenButtons : MonoBehaviour
                 else
                 {
                     // If the player finished the level a small description text will be displayed
-                    int scoreLevel1 = PlayerPrefs.GetInt("GameLevel8BossScore");
-                    string scoreLevel1Text = scoreLevel1.ToString();
-                    float timeLevel1Text = PlayerPrefs.GetFloat("GameLevel8BossCompletionTime");
-                    string levelTimeSum = timeLevel1Text.ToString();
+                    int levelScore = PlayerPrefs.GetInt("GameLevel8BossScore");
+                    string levelScoreText = levelScore.ToString();
+                    float levelTime = PlayerPrefs.GetFloat("GameLevel8BossCompletionTime");
                     // Upgrade currency will be earned based on score annd a random no (based on score)
-                    int upgradeCrc = (scoreLevel1 / 75) + Random.Range(0, 25);
+                    int upgradeCrc = (levelScore / 75) + Random.Range(0, 25);
                     string upgradeCrcText = upgradeCrc.ToString();
                     // Use well calculations to calculate the earned minutes and seoconds
-                    string levelMinutes = Mathf.Floor(timeLevel1Text / 60).ToString("00");
-                    string levelSeconds = Mathf.Floor(timeLevel1Text % 60).ToString("00");
+                    string levelMinutes = Mathf.Floor(levelTime / 60).ToString("00");
+                    string levelSeconds = Mathf.Floor(levelTime % 60).ToString("00");
 
                     // Adjust upgrade currency
                     startDescriptionText.enabled = false;
@@ -497,7 +486,7 @@ public class MapScreenButtons : MonoBehaviour
                     startTitleText.text = "Level 8 complete!";
                     startDescriptionSCategories.text = "Level score:" + "\nLevel time:" + "\n\n\n        earned:";
 
-                    startDescriptionScore.text = scoreLevel1Text + "\n" + levelMinutes + ":" + levelSeconds + "\n\n\n" + upgradeCrcText;
+                    startDescriptionScore.text = levelScoreText + "\n" + levelMinutes + ":" + levelSeconds + "\n\n\n" + upgradeCrcText;
                     startCanvas.GetComponent<CanvasGroup>().alpha = 1;
                     startCanvas.GetComponent<CanvasGroup>().interactable = true;
                     Time.timeScale = 0;
@@ -570,8 +559,8 @@ public class MapScreenButtons : MonoBehaviour
 
     public void FadeInLevelUIClicked()
     {
-        // Despite its name, this flag triggers the level UI fade-in in Update.
-        fadeOut = true;
+        // This flag triggers the level UI fade-in in Update.
+        fadeLevelUI = true;
         levelUI.SetActive(true);
 
         if (mainMenu.GetComponent<CanvasGroup>().alpha > 0)
@@ -592,7 +581,7 @@ public class MapScreenButtons : MonoBehaviour
     private void LevelUIFadeIn()
     {
         StartCoroutine(FadeInElement(levelUI.GetComponent<CanvasGroup>()));
-        fadeOut = false;
+        fadeLevelUI = false;
     }
 
     public void FadeInOptionsClicked()
@@ -744,7 +733,7 @@ public class MapScreenButtons : MonoBehaviour
         // Only one flag is handled per frame, in this priority order. A lower flag waits until the
         // higher ones have been cleared.
         if (fadeIn) MenuFadeIn();
-        else if (fadeOut) LevelUIFadeIn();
+        else if (fadeLevelUI) LevelUIFadeIn();
         else if (fadeOptions) OptionsFadeIn();
     }
 }
