@@ -19,8 +19,8 @@ public class GameOverButtons : MonoBehaviour
 
 	public AudioSource buttonSFX;
 
-	private Text scoreTextG; // USED
-	private Text scoreTextV; // USED
+	private Text scoreTextG;
+	private Text scoreTextV;
 
 	[Header("SFX")]
 
