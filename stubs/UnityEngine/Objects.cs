@@ -24,11 +24,8 @@ namespace UnityEngine
         public override string ToString() => name;
 
         public static T Instantiate<T>(T original) where T : Object => (T)(Object)Engine.Clone((GameObject)(Object)original);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            GameObject clone = Engine.Clone((GameObject)(Object)original, position, rotation);
-            return (T)(Object)clone;
-        }
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
+            (T)(Object)Engine.Clone((GameObject)(Object)original, position, rotation);
 
         // Takes effect at the end of the frame.
         public static void Destroy(Object obj)
@@ -48,7 +45,6 @@ namespace UnityEngine
         public Transform transform { get; }
         public GameObject gameObject => this;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name, params Type[] components)
         {
             this.name = name;
