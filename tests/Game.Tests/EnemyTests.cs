@@ -7,8 +7,6 @@ namespace Game.Tests
 {
     public class EnemyTests : EngineTest
     {
-        static float Shield() => GameObject.Find("MainShieldOverlay").GetComponent<Image>().fillAmount;
-
         static string Look(EnemyType1 enemy) => enemy.shipModel.GetComponent<Renderer>().materials[0].name;
 
         // A shot from the player's pool, placed on the enemy for one physics step.
@@ -35,7 +33,7 @@ namespace Game.Tests
             Assert.Equal("100", GameObject.Find("ScoreText(Clone)").GetComponent<TextMesh>().text);
             Assert.True(GameObject.Find("EnemyExplosion(Clone)").activeSelf);
             Assert.True(GameObject.Find("BulletHitSound").GetComponent<AudioSource>().isPlaying);
-            Assert.Equal(1f, Shield());
+            Assert.Equal(1f, MiniBossTests.Shield());
 
             var enemies = new[] { LevelScene.Spawn(1, 0, 6), LevelScene.Spawn(2, -3, 5), LevelScene.Spawn(3, 0, 3), LevelScene.Spawn(4, 3, 5), LevelScene.Spawn(5, -2, 5) };
             Assert.Same(chaser, enemies[0]);
@@ -43,7 +41,7 @@ namespace Game.Tests
             var start = System.Array.ConvertAll(enemies, e => e.transform.position);
             Engine.Run(1.5f);
             for (int i = 0; i < 5; i++) Assert.True(Vector3.Distance(start[i], enemies[i].transform.position) > 0.5f, enemies[i].name);
-            Assert.True(Shield() < 1f);
+            Assert.True(MiniBossTests.Shield() < 1f);
         }
 
         [Fact]
@@ -74,7 +72,7 @@ namespace Game.Tests
             EnemyType1 rammer = LevelScene.Spawn(1, 0, 0.5f);
             Engine.Run(0.1f);
             Assert.False(rammer.gameObject.activeSelf);
-            Assert.Equal(0.76f, Shield(), 2);
+            Assert.Equal(0.76f, MiniBossTests.Shield(), 2);
         }
 
         [Fact]

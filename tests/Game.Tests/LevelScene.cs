@@ -143,7 +143,7 @@ namespace Game.Tests
             shield.hurtMaterial = new Material { name = "Hurt" };
             shield.shipMaterial.AddRange(Materials(5));
 
-            var explosion = Make("PlayerExplosionYellow", null, typeof(ParticleSystem), typeof(AudioSource));
+            Make("PlayerExplosionYellow", null, typeof(ParticleSystem), typeof(AudioSource));
             Make("PlayerReticule", null);
 
             MoveStick = Make("JoystickMove", null, typeof(SimpleJoystick));

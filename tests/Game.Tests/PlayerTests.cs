@@ -31,15 +31,6 @@ namespace Game.Tests
             Engine.Step();
         }
 
-        static int Active(string pool)
-        {
-            int count = 0;
-            Transform parent = GameObject.Find(pool).transform;
-            for (int i = 0; i < parent.childCount; i++)
-                if (parent.GetChild(i).gameObject.activeSelf) count++;
-            return count;
-        }
-
         static float Fill(string image) => GameObject.Find(image).GetComponent<Image>().fillAmount;
 
         // A trigger with the tag (an enemy bullet from its pool), where the ship is, for one physics step.
@@ -100,16 +91,16 @@ namespace Game.Tests
             StartLevel(ship: 1);
             Drag(LevelScene.AimStick, 0, 50);
             Engine.Run(1f);
-            int shots = Active("Pooled bullets");
+            int shots = MiniBossTests.Active("Pooled bullets");
             Assert.InRange(shots, 6, 7);
             Release(LevelScene.AimStick);
             Engine.Run(3.5f);
-            Assert.Equal(0, Active("Pooled bullets"));
+            Assert.Equal(0, MiniBossTests.Active("Pooled bullets"));
 
             LevelScene.Player.GetComponent<PlayerControls>().powerWeapon = true;
             Drag(LevelScene.AimStick, 0, 50);
             Engine.Run(0.1f);
-            Assert.Equal(3, Active("Pooled bullets"));
+            Assert.Equal(3, MiniBossTests.Active("Pooled bullets"));
         }
 
         [Fact]
@@ -134,7 +125,7 @@ namespace Game.Tests
             StartLevel(ship);
             Drag(LevelScene.AimStick, 50, 0);
             Engine.Run(0.3f);
-            Assert.True(Active(pool) > 0);
+            Assert.True(MiniBossTests.Active(pool) > 0);
         }
 
         [Fact]

@@ -81,15 +81,6 @@ namespace Game.Tests
             Engine.Step();
         }
 
-        static int Active(string pool)
-        {
-            Transform parent = GameObject.Find(pool).transform;
-            int count = 0;
-            for (int i = 0; i < parent.childCount; i++)
-                if (parent.GetChild(i).gameObject.activeSelf) count++;
-            return count;
-        }
-
         [Fact]
         public void EachBoardWaitsForItsActionAndTheLastReturnsToTheMenu()
         {
@@ -111,8 +102,8 @@ namespace Game.Tests
             Drag(LevelScene.AimStick, new Vector3(0, 50, 0));
             Engine.Run(0.5f);
             Release(LevelScene.AimStick);
-            Assert.True(Active("Pooled bullets") > 0);
-            Assert.Equal(0, Active("Pooled gauss"));
+            Assert.True(MiniBossTests.Active("Pooled bullets") > 0);
+            Assert.Equal(0, MiniBossTests.Active("Pooled gauss"));
 
             Engine.Run(6.5f);
             Assert.Equal("Enemies", Title);
